@@ -1,0 +1,964 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Drawing;
+using System.Windows.Forms;
+using System.IO;
+namespace Wave_Remaker
+{
+
+    public partial class Form1 : Form
+    {
+        private void Form1_Load(object sender, EventArgs e)
+        {
+            AppPath = Environment.CurrentDirectory;
+            SavePath = Environment.CurrentDirectory;
+            WorkPath = AppPath;
+
+            if (!Directory.Exists(AppPath + "\\Bada\\")) { Directory.CreateDirectory(AppPath + "\\Bada\\"); }
+           
+            
+            menuStrip1.Show();
+            menuStrip2.Show();
+            menuStrip4.Show();
+            menuStrip5.Show();
+
+            Color back = Color.FromArgb(240, 240, 240);
+            pictureBox1.BackColor = back;
+        }
+
+        private void StartDump(byte[] bufferffs, String FileName, String Donor, bool Wave3)
+        {
+            DumpArgument arg = null;
+            DumpArgument argg = null;
+
+            if (Donor == "")
+            {
+                if (backgroundWorker1.IsBusy)
+                {
+                    backgroundWorker1.CancelAsync();
+                }
+                else
+                {
+                    arg = new DumpArgument();
+                    arg.dumpfs = true;
+                    arg.buffer = bufferffs;
+                    arg.wave3 = Wave3;
+                    arg.path = AppPath + "\\Bada\\" + Donor + FileName;
+                    backgroundWorker1.RunWorkerAsync(arg);
+                }
+            }
+            else
+            {
+                if (backgroundWorker5.IsBusy)
+                {
+                    backgroundWorker5.CancelAsync();
+                }
+                else
+                {
+                    argg = new DumpArgument();
+                    argg.dumpfs = true;
+                    argg.buffer = bufferffs;
+                    argg.wave3 = Wave3;
+                    argg.path = AppPath + "\\Bada\\" + Donor + FileName;
+                    backgroundWorker5.RunWorkerAsync(argg);
+                }
+            }
+        }
+
+
+        private void StartDumprc2(BinaryReader br, String FileNamerc2)
+        {
+            DumpArgument arg = null;
+
+            if (backgroundWorker3.IsBusy)
+            {
+                backgroundWorker3.CancelAsync();
+            }
+            else
+            {
+                arg = new DumpArgument();
+                arg.dumprc2 = true;
+                arg.br = br;
+                arg.path = AppPath + "\\Bada\\" + FileNamerc2;
+                backgroundWorker3.RunWorkerAsync(arg);
+            }
+        }
+
+        private void StartDumpRc1(byte[] bufferrc1, String FileName, String Donor, bool Wave3)
+        {
+            DumpArgument arg = null;
+            DumpArgument argg = null;
+
+            if (Donor == "")
+            {
+                if (backgroundWorker1.IsBusy)
+                {
+                    backgroundWorker1.CancelAsync();
+                }
+                else
+                {
+                    arg = new DumpArgument();
+                    arg.dumprc1 = true;
+                    arg.buffer = bufferrc1;
+                    arg.wave3 = Wave3;
+                    arg.path = AppPath + "\\Bada\\" + Donor + FileName;
+                    backgroundWorker1.RunWorkerAsync(arg);
+                }
+            }
+            else
+            {
+                if (backgroundWorker5.IsBusy)
+                {
+                    backgroundWorker5.CancelAsync();
+                }
+                else
+                {
+                    argg = new DumpArgument();
+                    argg.dumprc1 = true;
+                    argg.buffer = bufferrc1;
+                    argg.wave3 = Wave3;
+                    argg.path = AppPath + "\\Bada\\" + Donor + FileName;
+                    backgroundWorker5.RunWorkerAsync(argg);
+                }
+            }
+        }
+        private void StartDumpOrg(byte[] bufferrc1, String FileNamerc1, String Donor)
+        {
+            DumpArgument arg = null;
+            DumpArgument argg = null;
+
+            if (Donor == "")
+            {
+                if (backgroundWorker1.IsBusy)
+                {
+                    backgroundWorker1.CancelAsync();
+                }
+                else
+                {
+                    arg = new DumpArgument();
+                    arg.dumporg = true;
+                    arg.buffer = bufferrc1;
+                    arg.path = AppPath + "\\Bada\\" + Donor + FileNamerc1;
+                    backgroundWorker1.RunWorkerAsync(arg);
+                }
+            }
+            else
+            {
+                if (backgroundWorker5.IsBusy)
+                {
+                    backgroundWorker5.CancelAsync();
+                }
+                else
+                {
+                    argg = new DumpArgument();
+                    argg.dumporg = true;
+                    argg.buffer = bufferrc1;
+                    argg.path = AppPath + "\\Bada\\" + Donor + FileNamerc1;
+                    backgroundWorker5.RunWorkerAsync(argg);
+                }
+            }
+        }
+
+         
+        private void StartDumpCsc(byte[] buffercsc, String FileNamecsc, String Donor, bool Wave3)
+        {
+            DumpArgument arg = null;
+             DumpArgument argg = null;
+
+            if (Donor == "")
+            {
+                if (backgroundWorker1.IsBusy)
+                {
+                    backgroundWorker1.CancelAsync();
+                }
+                else
+                {
+                    arg = new DumpArgument();
+                    arg.dumpcsc = true;
+                    arg.buffer = buffercsc;
+                    arg.wave3 = Wave3;
+                    arg.path = AppPath + "\\Bada\\" + Donor + FileNamecsc;
+                    backgroundWorker1.RunWorkerAsync(arg);
+                }
+            }
+             else
+             {
+                 if (backgroundWorker5.IsBusy)
+                 {
+                     backgroundWorker5.CancelAsync();
+                 }
+                 else
+                 {
+                     argg = new DumpArgument();
+                     argg.dumpcsc = true;
+                     argg.buffer = buffercsc;
+                     argg.wave3 = Wave3;
+                     argg.path = AppPath + "\\Bada\\" + Donor + FileNamecsc;
+                     backgroundWorker5.RunWorkerAsync(argg);
+                 }
+             }
+        }
+
+
+        private void StartDumpSmt(byte[] buffersmt, String FileNamesmt, String Donor)
+        {
+            DumpArgument arg = null;
+            DumpArgument argg = null;
+
+            if (Donor == "")
+            {
+                if (backgroundWorker1.IsBusy)
+                {
+                    backgroundWorker1.CancelAsync();
+                }
+                else
+                {
+                    arg = new DumpArgument();
+                    arg.dumpsmt = true;
+                    arg.buffer = buffersmt;
+                    arg.path = AppPath + "\\Bada\\" + Donor + FileNamesmt;
+                    backgroundWorker1.RunWorkerAsync(arg);
+                }
+            }
+            else
+            {
+                if (backgroundWorker5.IsBusy)
+                {
+                    backgroundWorker5.CancelAsync();
+                }
+                else
+                {
+                    argg = new DumpArgument();
+                    argg.dumpsmt = true;
+                    argg.buffer = buffersmt;
+                    argg.path = AppPath + "\\Bada\\" + Donor + FileNamesmt;
+                    backgroundWorker5.RunWorkerAsync(argg);
+                }
+            }
+        }
+
+
+        private void StartSaveApp(String SaveFileName, TreeView treeView)
+        {
+            DumpArgumentSave arg = null;
+
+            if (backgroundWorker2.IsBusy)
+            {
+                backgroundWorker2.CancelAsync();
+            }
+            else
+            {
+                arg = new DumpArgumentSave();
+                arg.SaveFileName = SaveFileName;
+                arg.TopNode = treeView.Nodes[0];
+                arg.saveapp = true;
+                backgroundWorker2.RunWorkerAsync(arg);
+            }
+        }
+
+        private void StartSaveOrg(String SaveFileName, TreeView treeView)
+        {
+            DumpArgumentSave arg = null;
+
+            if (backgroundWorker2.IsBusy)
+            {
+                backgroundWorker2.CancelAsync();
+            }
+            else
+            {
+                arg = new DumpArgumentSave();
+                arg.SaveFileName = SaveFileName;
+                arg.TopNode = treeView.Nodes[0];
+                arg.saveorg = true;
+                backgroundWorker2.RunWorkerAsync(arg);
+            }
+        }
+
+        private void StartSaveNonComprCsc(String SaveFileName, TreeView treeView)
+        {
+            DumpArgumentSave arg = null;
+
+            if (backgroundWorker2.IsBusy)
+            {
+                backgroundWorker2.CancelAsync();
+            }
+            else
+            {
+                arg = new DumpArgumentSave();
+                arg.SaveFileName = SaveFileName;
+                arg.TopNode = treeView.Nodes[0];
+                arg.savenoncomprcsc = true;
+                backgroundWorker2.RunWorkerAsync(arg);
+            }
+        }
+        private void StartSaveNonComprRC1(String SaveFileName, TreeView treeView)
+        {
+            DumpArgumentSave arg = null;
+
+            if (backgroundWorker2.IsBusy)
+            {
+                backgroundWorker2.CancelAsync();
+            }
+            else
+            {
+                arg = new DumpArgumentSave();
+                arg.SaveFileName = SaveFileName;
+                arg.TopNode = treeView.Nodes[0];
+                arg.savenoncomprrc1 = true;
+                backgroundWorker2.RunWorkerAsync(arg);
+            }
+        }
+        private void Start_IMG_Compress(String OpenFileName, String SaveFileName)
+        {
+            DumpArgumentSave arg = null;
+
+            if (backgroundWorker4.IsBusy)
+            {
+                backgroundWorker4.CancelAsync();
+            }
+            else
+            {
+                arg = new DumpArgumentSave();
+                arg.SaveFileName = SaveFileName;
+                arg.path = OpenFileName;
+                arg.imgCompress = true;
+                backgroundWorker4.RunWorkerAsync(arg);
+            }
+        }
+
+        private void Start_Decrypt(String OpenFileName, String SaveFileName)
+        {
+            DumpArgumentSave arg = null;
+
+            if (backgroundWorker4.IsBusy)
+            {
+                backgroundWorker4.CancelAsync();
+            }
+            else
+            {
+                arg = new DumpArgumentSave();
+                arg.SaveFileName = SaveFileName;
+                arg.path = OpenFileName;
+                arg.decrypt = true;
+                arg.wave3 = checkBox1.Checked;
+                backgroundWorker4.RunWorkerAsync(arg);
+            }
+        }
+        private void Start_Encrypt(String OpenFileName, String SaveFileName)
+        {
+            DumpArgumentSave arg = null;
+
+            if (backgroundWorker4.IsBusy)
+            {
+                backgroundWorker4.CancelAsync();
+            }
+            else
+            {
+                arg = new DumpArgumentSave();
+                arg.SaveFileName = SaveFileName;
+                arg.path = OpenFileName;
+                arg.encrypt = true;
+                arg.wave3 = checkBox1.Checked;
+                backgroundWorker4.RunWorkerAsync(arg);
+            }
+        }
+
+        private void Start_Decrypt_Decompress(String OpenFileName, String SaveFileName)
+        {
+            DumpArgumentSave arg = null;
+
+            if (backgroundWorker4.IsBusy)
+            {
+                backgroundWorker4.CancelAsync();
+            }
+            else
+            {
+                arg = new DumpArgumentSave();
+                arg.SaveFileName = SaveFileName;
+                arg.path = OpenFileName;
+                arg.decrypt_decompress = true;
+                backgroundWorker4.RunWorkerAsync(arg);
+            }
+        }
+        private void Start_Decompress(String OpenFileName, String SaveFileName)
+        {
+            DumpArgumentSave arg = null;
+
+            if (backgroundWorker4.IsBusy)
+            {
+                backgroundWorker4.CancelAsync();
+            }
+            else
+            {
+                arg = new DumpArgumentSave();
+                arg.SaveFileName = SaveFileName;
+                arg.path = OpenFileName;
+                arg.decompress = true;
+                backgroundWorker4.RunWorkerAsync(arg);
+            }
+        }
+        private void Start_Sign(String OpenFileName)
+        {
+            DumpArgumentSave arg = null;
+
+            if (backgroundWorker4.IsBusy)
+            {
+                backgroundWorker4.CancelAsync();
+            }
+            else
+            {
+                arg = new DumpArgumentSave();
+                arg.path = OpenFileName;
+                arg.sign = true;
+                backgroundWorker4.RunWorkerAsync(arg);
+            }
+        }
+
+        private void Start_Save_Image(String OpenFileName, String SaveFileName)
+        {
+            DumpArgumentSave arg = null;
+
+            if (backgroundWorker4.IsBusy)
+            {
+                backgroundWorker4.CancelAsync();
+            }
+            else
+            {
+                arg = new DumpArgumentSave();
+                arg.SaveFileName = SaveFileName;
+                arg.path = OpenFileName;
+                arg.save_images = true;
+                backgroundWorker4.RunWorkerAsync(arg);
+            }
+        }
+
+        private void Start_Folder_Decode(String OpenFolderName, String SaveFolderName)
+        {
+            DumpArgumentSave arg = null;
+
+            if (backgroundWorker4.IsBusy)
+            {
+                backgroundWorker4.CancelAsync();
+            }
+            else
+            {
+                arg = new DumpArgumentSave();
+                arg.SaveFileName = SaveFolderName;
+                arg.path = OpenFolderName;
+                arg.decode_folder = true;
+
+                if (radioButton1.Checked) { arg.ext = ".bmp"; }
+                else if (radioButton2.Checked) { arg.ext = ".png"; }
+                else if (radioButton3.Checked) { arg.ext = ".jpg"; }
+
+                backgroundWorker4.RunWorkerAsync(arg);
+            }
+        }
+        private void Start_Folder_Encode(String OpenFolderName, String SaveFolderName)
+        {
+            DumpArgumentSave arg = null;
+
+            if (backgroundWorker4.IsBusy)
+            {
+                backgroundWorker4.CancelAsync();
+            }
+            else
+            {
+                arg = new DumpArgumentSave();
+                arg.SaveFileName = SaveFolderName;
+                arg.path = OpenFolderName;
+                arg.encode_folder = true;
+
+                if (radioButton4.Checked) { arg.ext = ".bmp"; }
+                else if (radioButton5.Checked) { arg.ext = ".png"; }
+                else if (radioButton6.Checked) { arg.ext = ".jpg"; }
+
+                backgroundWorker4.RunWorkerAsync(arg);
+            }
+        }
+        private void backgroundWorker1_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+        {
+            DumpArgument arg = null;
+            BackgroundWorker worker = null;
+            worker = sender as BackgroundWorker;
+            arg = new DumpArgument();
+            arg = e.Argument as DumpArgument;
+
+            
+            if (arg.dumpfs == true)
+            {
+                toolStripStatusLabel1.Text = "Dump running...";
+                Module1.mm(arg.buffer, arg.path,  arg.wave3, worker);
+            }
+            else if (arg.dumprc1 == true)
+            {
+                toolStripStatusLabel1.Text = "Dump running...";
+                Module1.nz(arg.buffer, arg.path, arg.wave3, worker);
+            }
+            else if (arg.dumporg == true)
+            {
+                toolStripStatusLabel1.Text = "Dump running...";
+                Module1.oa(arg.buffer, arg.path, worker);
+            }
+            else if (arg.dumpcsc == true)
+            {
+                toolStripStatusLabel1.Text = "Dump running...";
+                Module1.oc(arg.buffer, arg.path, arg.wave3, worker);
+            }
+            else if (arg.dumpsmt == true)
+            {
+                toolStripStatusLabel1.Text = "Dump running...";
+                Module1.po(arg.buffer, arg.path, worker);
+            }
+            
+        }
+        private void backgroundWorker1_ProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e)
+        {
+            toolStripProgressBar2.Value = e.ProgressPercentage;
+        }
+        private void backgroundWorker1_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
+        {
+            TreeNode Node2 = null;
+            treeView6.BeginUpdate();
+            treeView6.Nodes.Clear();
+
+            Node2 = new TreeNode(FileName, 0, 0);
+            Node2.NodeFont = new Font("Arial", 8, FontStyle.Bold);
+            Node2.Tag = AppPath + "\\Bada\\" + FileName;
+            treeView6.Nodes.Add(Node2);
+            treeView6.Sorted = true;
+
+            Module1.mj(AppPath + "\\Bada\\" + FileName, Node2, contextMenuStrip1);
+
+            treeView6.EndUpdate();
+            Node2.Expand();
+            if (Node2.LastNode.Text == "System")
+            {
+                Node2.LastNode.Expand();
+            }
+            treeView6.SelectedNode = Node2;
+            treeView6.Focus();
+
+            toolStripStatusLabel1.Text = "Dump completed...";
+
+        }
+
+        private void backgroundWorker2_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+        {
+            DumpArgumentSave arg = null;
+            BackgroundWorker worker = null;
+           
+            worker = sender as BackgroundWorker;
+            arg = new DumpArgumentSave();
+            arg = e.Argument as DumpArgumentSave;
+            toolStripStatusLabel1.Text = "Save running...";
+            if (arg.saveapp == true)
+            {
+                Module1.mq(arg.SaveFileName, arg.TopNode, worker);
+            }
+            else if (arg.saveorg == true)
+            {
+                Module1.nv(arg.SaveFileName, arg.TopNode, worker);
+            }
+            else if (arg.savenoncomprcsc == true)
+            {
+                Module1.oe(arg.SaveFileName, arg.TopNode, worker);
+            }
+            else if (arg.savenoncomprrc1 == true)
+            {
+                Module1.of(arg.SaveFileName, arg.TopNode, worker);
+            }
+        }
+
+        private void backgroundWorker2_ProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e)
+        {
+            toolStripProgressBar2.Value = e.ProgressPercentage;
+        }
+
+        private void backgroundWorker2_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
+        {
+            toolStripProgressBar2.Value = 0;
+            toolStripStatusLabel1.Text = "Save completed...";
+  
+        }
+       
+
+        private void backgroundWorker3_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+        {
+            
+            DumpArgument arg = null ;
+           
+            BackgroundWorker worker = null;
+            byte[] data = null;
+            byte[] newdata = null;
+            string fileoutput = null;
+            BinaryWriter Fout = null;
+            BinaryReader newbr = null;
+            Stream file = null ;
+       
+            worker = sender as BackgroundWorker;
+            arg = new DumpArgument();
+            arg = e.Argument as DumpArgument;
+            toolStripStatusLabel1.Text = "Dump running...";
+            
+
+            if (arg.br.ReadInt32() == 0)
+            {
+                Module1.oj(arg.br, arg.path, worker);
+            }
+            else  {
+                arg.br.BaseStream.Seek(0, SeekOrigin.Begin);
+                data = arg.br.ReadBytes((Int32)arg.br.BaseStream.Length);
+
+                newdata = Module1.md(data, 0, Module1.mv(arg.br));
+
+                fileoutput = arg.path + "\\" + "temp.rc2";
+
+                Fout = new BinaryWriter(File.Create(fileoutput));
+                Fout.BaseStream.Write(newdata, 0, newdata.Length);
+                Fout.Close();
+                arg.br.BaseStream.Close();
+                file = File.OpenRead(fileoutput);
+                newbr = new BinaryReader(file);
+              
+                    Module1.oj(newbr, arg.path, worker);
+                    File.Delete(fileoutput);
+            }
+            worker.ReportProgress(0);
+            
+        }
+
+        private void backgroundWorker4_ProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e)
+        {
+            toolStripProgressBar2.Value = e.ProgressPercentage;
+        }
+
+        private void backgroundWorker4_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
+        {
+            toolStripProgressBar2.Value = 0;
+            toolStripStatusLabel1.Text = "Completed...";
+        }
+
+        private void backgroundWorker4_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+        {
+            DumpArgumentSave arg = null;
+            BackgroundWorker worker = null;
+            worker = sender as BackgroundWorker;
+            arg = new DumpArgumentSave();
+            arg = e.Argument as DumpArgumentSave;
+
+            if (arg.decrypt == true)
+            {
+                toolStripStatusLabel1.Text = "Decrypt running...";
+                if (arg.wave3)
+                {
+                    Module1.mg(arg.path, arg.SaveFileName,96, 1024);
+                }
+                else {
+                    Module1.mg(arg.path, arg.SaveFileName, 0, Module1.mv(arg.path));
+                }
+            }
+
+            else if (arg.imgCompress == true)
+            {
+                toolStripStatusLabel1.Text = "Img convert running...";
+                Module1.pc(arg.path, arg.SaveFileName, worker);
+            }
+
+            else if (arg.encrypt == true)
+            {
+                toolStripStatusLabel1.Text = "Encrypt running...";
+                if (arg.wave3)
+                {
+                    Module1.mh(arg.path, arg.SaveFileName, 96, 1024);
+                }
+                else {
+                    Module1.mh(arg.path, arg.SaveFileName, 0, Module1.mv(arg.path));
+                }
+            }
+            else if (arg.decrypt_decompress == true)
+            {
+                toolStripStatusLabel1.Text = "Decrypt and Decompress running...";
+                Module1.nm(arg.path, arg.SaveFileName, worker);
+            }
+            else if (arg.decompress == true)
+            {
+                toolStripStatusLabel1.Text = "Decompress running...";
+                Module1.nn(arg.path, arg.SaveFileName, worker);
+            }
+            else if (arg.sign == true)
+            {
+                toolStripStatusLabel1.Text = "Sign running...";
+                Module1.lo(arg.path);
+            }
+            else if (arg.save_images == true)
+            {
+                toolStripStatusLabel1.Text = "Save image running...";
+                Module1.ox(arg.path, arg.SaveFileName, worker);
+
+            }
+            else if (arg.decode_folder == true)
+            {
+                toolStripStatusLabel1.Text = "Decode folder running...";
+                Module1.oy(arg.path, arg.SaveFileName,arg.ext , worker);
+            }
+            else if (arg.encode_folder == true)
+            {
+                toolStripStatusLabel1.Text = "Encode folder running...";
+                Module1.pf(arg.path, arg.SaveFileName,arg.ext, worker);
+            }
+            else if (arg.imgConvert == true)
+            {
+                toolStripStatusLabel1.Text = "Encode image running...";
+                Module1.pj(arg.path, arg.SaveFileName, arg.ext);
+            }
+        }
+        
+        private void backgroundWorker3_ProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e)
+        {
+            toolStripProgressBar2.Value = e.ProgressPercentage;
+        }
+
+        private void backgroundWorker3_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
+        {
+            TreeNode Node = null;
+            treeView2.BeginUpdate();
+            treeView2.Nodes.Clear();
+
+            Node = new TreeNode("FW", 0, 0);
+            Node.Tag = AppPath + "\\Bada\\" + FileNamerc2;
+            treeView2.Nodes.Add(Node);
+            treeView2.Sorted = true;
+
+            Module1.ok(AppPath + "\\Bada\\" + FileNamerc2, Node);
+
+            treeView2.EndUpdate();
+            Node.Expand();
+            
+            toolStripProgressBar2.Value = 0;
+            toolStripStatusLabel1.Text = "Dump completed...";
+
+        }
+
+
+      
+        private void SavePicture(PictureBox pictureBox)
+        {
+            SaveFileDialog saveFileDialog2 = null;
+            string OpenFileName = null, ext;
+            Bitmap pict2, pt, newimage;
+            FileInfo fi = null;
+
+            newimage = null;
+            pt = null;
+            pict2 = null;
+
+            saveFileDialog2 = new SaveFileDialog();
+            saveFileDialog2.InitialDirectory = WorkPath;
+            saveFileDialog2.Filter = "BMP files (*.bmp)|*.bmp|PNG files (*.png)|*.png|JPG files (*.jpg)|*.jpg|All files (*.*)|*.*";
+            saveFileDialog2.Title = "Save picture as .bmp .png .jpg  files";
+
+            if (saveFileDialog2.ShowDialog() != DialogResult.OK)
+            {
+                Environment.CurrentDirectory = AppPath;
+            }
+            else
+            {
+                Environment.CurrentDirectory = AppPath;
+                OpenFileName = saveFileDialog2.FileName;
+                fi = new FileInfo(saveFileDialog2.FileName);
+                WorkPath = fi.DirectoryName;
+                ext = Path.GetExtension(OpenFileName).ToLower();
+
+                if (ext == ".bmp")
+                {
+                    newimage = new Bitmap(pictureBox.Image);
+                    newimage.Save(OpenFileName, System.Drawing.Imaging.ImageFormat.Bmp);
+                }
+                else if (ext == ".png")
+                {
+                    pt = new Bitmap(pictureBox.Image);
+                    pt.Save(OpenFileName, System.Drawing.Imaging.ImageFormat.Png);
+                }
+                else if (ext == ".jpg")
+                {
+                    pict2 = new Bitmap(pictureBox.Image);
+                    pict2.Save(OpenFileName, System.Drawing.Imaging.ImageFormat.Jpeg);
+                }
+                else
+                {
+                    MessageBox.Show("Extension is not correct", "ERROR",
+                    MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                }
+            }
+        }
+
+        private string GetString(byte[] buff, int offset)
+        {
+            string Stringa = null;
+            char c;
+            while (true) { c = (char)buff[offset]; if (c == 0) { break; } Stringa = Stringa + c; offset++; }
+            string Returns = Stringa;
+        return Returns;
+        }
+        private void NodeMouseClick(TreeNodeMouseClickEventArgs e, TreeView treeView, bool donor)
+        {
+            string ext = null;
+            ImageUtils.Item item = null;
+            ProcessStartInfo StartInfo;
+            string path, pathimg, pathqmg = null;
+            string filename = null;
+            ImageUtils.HighlightColors HighlightColors = null;
+
+            treeView.SelectedNode = e.Node;
+
+            richTextBox1.Visible = false;
+            pictureBox1.Visible = false;
+            dataGridView1.Visible = false;
+
+            if (e.Node.Level == 0){
+            }
+            else if (e.Node.ImageIndex == 2){
+                richTextBox1.Visible = false;
+                pictureBox1.Visible = true;
+                dataGridView1.Visible = false;
+                item = e.Node.Tag as ImageUtils.Item;
+                toolStripStatusLabel1.Text = "Open Image " + Convert.ToString(item.item_ID);
+                if (item.item_bit_format == 16 && item.item_compression_method == 2 && item.item_height > 1 && item.item_width > 1)
+                    Module1.pl(item.item_width, item.item_height, item.data, pictureBox1);
+                else if (item.item_bit_format == 32 && item.item_compression_method == 2 && item.item_height > 1 && item.item_width > 1)
+                    Module1.ou(item.item_width, item.item_height, item.data, pictureBox1);
+                else if ((item.item_compression_method == 3 || item.item_compression_method == 5) && item.item_height > 1 && item.item_width > 1)
+                {
+                    if (!Module1.pn(item.data, pictureBox1))
+                    {
+                        pictureBox1.Image = null;
+                        pictureBox1.Invalidate();
+                    }
+                }
+                else
+                {
+                    pictureBox1.Image = null;
+                    pictureBox1.Invalidate();
+                }
+            }
+            else
+            {
+                ext = Path.GetExtension((String)e.Node.Tag).ToLower();
+                if (ext == ".txt" || ext == ".profile" || ext == ".reg" || ext == ".sig" || ext == ".conf" || ext == ".ini" || ext == ".xml" || ext == ".js" || ext == ".html" || ext == ".htm" || ext == ".css" || ext == ".cfg" || ext == ".store")
+                {
+                    richTextBox1.Visible = true;
+                    pictureBox1.Visible = false;
+                    dataGridView1.Visible = false;
+                    richTextBox1.LoadFile((String)e.Node.Tag, RichTextBoxStreamType.PlainText);
+                    richTextBox1.Tag = e.Node.Tag;
+                    HighlightColors = new ImageUtils.HighlightColors();
+                    HighlightColors.HighlightRTF(richTextBox1);
+                }
+                else if (ext == ".jpg" || ext == ".png" || ext == ".bmp")
+                {
+                    richTextBox1.Visible = false;
+                    pictureBox1.Visible = true;
+                    dataGridView1.Visible = false;
+                    pictureBox1.Load((String)e.Node.Tag);
+                }
+                else if (ext == ".rsr")
+                {
+                    richTextBox1.Visible = false;
+                    pictureBox1.Visible = false;
+                    dataGridView1.Visible = true;
+                    path = ((String)e.Node.Tag);
+                    dataGridView1.ContextMenuStrip = contextMenuStrip4;
+                    Module1.oo(path, dataGridView1);
+                }
+                else if (ext == ".rbm" && donor == false)
+                {
+                    richTextBox1.Visible = false;
+                    pictureBox1.Visible = false;
+                    dataGridView1.Visible = false;
+
+                    PathRBM = (String)e.Node.Tag;
+                    Module1.oq(PathRBM, treeView7, contextMenuStrip5);
+
+                }
+                else if (ext == ".img")
+                {
+                    richTextBox1.Visible = false;
+                    pictureBox1.Visible = true;
+                    dataGridView1.Visible = false;
+
+                    pathimg = ((String)e.Node.Tag);
+
+                    Module1.ow(File.ReadAllBytes(pathimg), pictureBox1);
+                }
+                else if (ext == ".qmg")
+                {
+                    richTextBox1.Visible = false;
+                    pictureBox1.Visible = true;
+                    dataGridView1.Visible = false;
+                    pathqmg = ((String)e.Node.Tag);
+
+                    Module1.pn(File.ReadAllBytes(pathqmg), pictureBox1);
+                }
+                else if (ext == ".wav" || ext == ".swf")
+                {
+                    filename = (string)e.Node.Tag;
+                    StartInfo = new ProcessStartInfo();
+                    StartInfo.Verb = "open";
+                    StartInfo.FileName = filename;
+                    StartInfo.UseShellExecute = true;
+                    Process P = Process.Start(StartInfo);
+                }
+            }
+        }
+
+        private void KeyUp(KeyEventArgs e,TreeView treeView, bool donor)
+        {
+            string deletenode=null;
+            TreeNodeMouseClickEventArgs i;
+            TreeNodeMouseClickEventArgs j = null;
+            if (e.KeyCode == Keys.Delete)
+            {
+                if (DialogResult.No == MessageBox.Show("Delete?", "Delete",
+                MessageBoxButtons.YesNo, MessageBoxIcon.Question))
+                {
+                }
+                else
+                {
+                    deletenode = ((String)treeView.SelectedNode.Tag);
+                    if (File.Exists(deletenode))
+                    {
+                        File.Delete(deletenode);
+                        treeView.Nodes.Remove(treeView.SelectedNode);
+                    }
+                    else if (Directory.Exists(deletenode))
+                    {
+                        Directory.Delete(deletenode, true);
+                        treeView.Nodes.Remove(treeView.SelectedNode);
+                    }
+                }
+            }
+
+            if (e.KeyCode == Keys.Return)
+            {
+                if (treeView.SelectedNode.IsExpanded)
+                {
+                    treeView.SelectedNode.Collapse();
+                }
+                else {
+                    treeView.SelectedNode.Expand();
+                }
+                j = new TreeNodeMouseClickEventArgs(treeView.SelectedNode, MouseButtons.Left, 1, treeView.SelectedNode.TreeView.Right, treeView.SelectedNode.TreeView.Bottom);
+
+                NodeMouseClick(j, treeView, donor);
+            }
+
+            if (e.KeyCode == Keys.Up | e.KeyCode == Keys.Down)
+            {
+                i = new TreeNodeMouseClickEventArgs(treeView.SelectedNode, MouseButtons.Left, 1, treeView.SelectedNode.TreeView.Right, treeView.SelectedNode.TreeView.Bottom);
+                NodeMouseClick(i, treeView, donor);
+            }
+        }
+    }
+}
