@@ -489,27 +489,27 @@ namespace Wave_Remaker
             if (arg.dumpfs == true)
             {
                 toolStripStatusLabel1.Text = "Dump running...";
-                Module1.mm(arg.buffer, arg.path,  arg.wave3, worker);
+                Module1.Disassembly_FS(arg.buffer, arg.path,  arg.wave3, worker);
             }
             else if (arg.dumprc1 == true)
             {
                 toolStripStatusLabel1.Text = "Dump running...";
-                Module1.nz(arg.buffer, arg.path, arg.wave3, worker);
+                Module1.Disassembly_RC1(arg.buffer, arg.path, arg.wave3, worker);
             }
             else if (arg.dumporg == true)
             {
                 toolStripStatusLabel1.Text = "Dump running...";
-                Module1.oa(arg.buffer, arg.path, worker);
+                Module1.Disassembly_ORG(arg.buffer, arg.path, worker);
             }
             else if (arg.dumpcsc == true)
             {
                 toolStripStatusLabel1.Text = "Dump running...";
-                Module1.oc(arg.buffer, arg.path, arg.wave3, worker);
+                Module1.Disassembly_CSC(arg.buffer, arg.path, arg.wave3, worker);
             }
             else if (arg.dumpsmt == true)
             {
                 toolStripStatusLabel1.Text = "Dump running...";
-                Module1.po(arg.buffer, arg.path, worker);
+                Module1.Disassembly_SMT(arg.buffer, arg.path, worker);
             }
             
         }
@@ -529,7 +529,7 @@ namespace Wave_Remaker
             treeView6.Nodes.Add(Node2);
             treeView6.Sorted = true;
 
-            Module1.mj(AppPath + "\\Bada\\" + FileName, Node2, contextMenuStrip1);
+            Module1.FillFolder(AppPath + "\\Bada\\" + FileName, Node2, contextMenuStrip1);
 
             treeView6.EndUpdate();
             Node2.Expand();
@@ -690,7 +690,7 @@ namespace Wave_Remaker
             else if (arg.sign == true)
             {
                 toolStripStatusLabel1.Text = "Sign running...";
-                Module1.lo(arg.path);
+                Module1.ModRC2Checksum(arg.path);
             }
             else if (arg.save_images == true)
             {
@@ -731,7 +731,7 @@ namespace Wave_Remaker
             treeView2.Nodes.Add(Node);
             treeView2.Sorted = true;
 
-            Module1.ok(AppPath + "\\Bada\\" + FileNamerc2, Node);
+            Module1.FillFolderRC2(AppPath + "\\Bada\\" + FileNamerc2, Node);
 
             treeView2.EndUpdate();
             Node.Expand();
@@ -826,12 +826,12 @@ namespace Wave_Remaker
                 item = e.Node.Tag as ImageUtils.Item;
                 toolStripStatusLabel1.Text = "Open Image " + Convert.ToString(item.item_ID);
                 if (item.item_bit_format == 16 && item.item_compression_method == 2 && item.item_height > 1 && item.item_width > 1)
-                    Module1.pl(item.item_width, item.item_height, item.data, pictureBox1);
+                    Module1.Draw16bppBIN(item.item_height, item.item_width, item.data, pictureBox1);
                 else if (item.item_bit_format == 32 && item.item_compression_method == 2 && item.item_height > 1 && item.item_width > 1)
-                    Module1.ou(item.item_width, item.item_height, item.data, pictureBox1);
+                    Module1.Draw32bppBIN(item.item_height, item.item_width, item.data, pictureBox1);
                 else if ((item.item_compression_method == 3 || item.item_compression_method == 5) && item.item_height > 1 && item.item_width > 1)
                 {
-                    if (!Module1.pn(item.data, pictureBox1))
+                    if (!Module1.DrawQMG(item.data, pictureBox1))
                     {
                         pictureBox1.Image = null;
                         pictureBox1.Invalidate();
@@ -879,7 +879,7 @@ namespace Wave_Remaker
                     dataGridView1.Visible = false;
 
                     PathRBM = (String)e.Node.Tag;
-                    Module1.oq(PathRBM, treeView7, contextMenuStrip5);
+                    Module1.openRBM(PathRBM, treeView7, contextMenuStrip5);
 
                 }
                 else if (ext == ".img")
@@ -899,7 +899,7 @@ namespace Wave_Remaker
                     dataGridView1.Visible = false;
                     pathqmg = ((String)e.Node.Tag);
 
-                    Module1.pn(File.ReadAllBytes(pathqmg), pictureBox1);
+                    Module1.DrawQMG(File.ReadAllBytes(pathqmg), pictureBox1);
                 }
                 else if (ext == ".wav" || ext == ".swf")
                 {
@@ -930,12 +930,12 @@ namespace Wave_Remaker
                     if (File.Exists(deletenode))
                     {
                         File.Delete(deletenode);
-                        treeView.Nodes.Remove(treeView.SelectedNode);
+                        treeView.SelectedNode.Remove();
                     }
                     else if (Directory.Exists(deletenode))
                     {
                         Directory.Delete(deletenode, true);
-                        treeView.Nodes.Remove(treeView.SelectedNode);
+                        treeView.SelectedNode.Remove();
                     }
                 }
             }

@@ -75,7 +75,7 @@ namespace Wave_Remaker
 			temp=File.ReadAllBytes(file.FileName);
 			if(temp==null) {Environment.CurrentDirectory=AppPath; return;}
 
-			if(Module1.pn(temp, pictureBox1)==false) Module1.pn(temp, pictureBox1);
+			if(Module1.DrawQMG(temp, pictureBox1)==false) Module1.DrawQMG(temp, pictureBox1);
 			richTextBox1.Visible=false;
 			pictureBox1.Visible=true;
 			dataGridView1.Visible=false;
@@ -178,10 +178,10 @@ namespace Wave_Remaker
 					pictureBox1.Visible=true;
 					image=tn.Tag as ImageUtils.Item;
 					if(image.item_bit_format==0x10 && image.item_compression_method==2 && image.item_height>1 && image.item_width>1)
-						Module1.pl(image.item_width, image.item_height, image.data, pictureBox1);
+						Module1.Draw16bppBIN(image.item_height, image.item_width, image.data, pictureBox1);
 					else if(image.item_bit_format==0x20 && image.item_compression_method==2 && image.item_height>1 && image.item_width>1)
-						Module1.ou(image.item_width, image.item_height, image.data, pictureBox1);
-					else if((image.item_compression_method==3 || image.item_compression_method==5) && image.item_height>1 && image.item_width>1) Module1.pn(image.data, pictureBox1);
+						Module1.Draw32bppBIN(image.item_height, image.item_width, image.data, pictureBox1);
+					else if((image.item_compression_method==3 || image.item_compression_method==5) && image.item_height>1 && image.item_width>1) Module1.DrawQMG(image.data, pictureBox1);
 					else{
 						pictureBox1.Image=null;
 						pictureBox1.Invalidate();
@@ -291,7 +291,7 @@ namespace Wave_Remaker
 
 			path_bin=path+@"\"+treeView7.SelectedNode.Text+".bin";
 			Module1.pj(name, path_bin, PathRBM); 
-			Module1.oq(PathRBM, treeView7, contextMenuStrip5);
+			Module1.openRBM(PathRBM, treeView7, contextMenuStrip5);
 			treeView7.SelectedNode=treeView7.Nodes[0].Nodes[index];
 			toolStripStatusLabel1.Text="Completed...";
 		}

@@ -23,12 +23,12 @@ namespace Wave_Remaker
                 if (File.Exists(path))
                 {
                     File.Delete(path);
-                    this.treeView6.Nodes.Remove(this.treeView6.SelectedNode);
+                    this.treeView6.SelectedNode.Remove();
                 }
                 else if (Directory.Exists(path))
                 {
                     Directory.Delete(path, true);
-                    this.treeView6.Nodes.Remove(this.treeView6.SelectedNode);
+                    this.treeView6.SelectedNode.Remove();
                 }
             }
         }
@@ -96,12 +96,12 @@ namespace Wave_Remaker
                 if (File.Exists(path))
                 {
                     File.Delete(path);
-                    this.treeView6.Nodes.Remove(this.treeView6.SelectedNode);
+                    this.treeView6.SelectedNode.Remove();
                 }
                 else if (Directory.Exists(path))
                 {
                     Directory.Delete(path, true);
-                    this.treeView6.Nodes.Remove(this.treeView6.SelectedNode);
+                    this.treeView6.SelectedNode.Remove();
                 }
             }
         }
@@ -334,7 +334,7 @@ namespace Wave_Remaker
             node.Tag = this.AppPath + "\\Bada\\" + "Donor\\" + this.FileName;
             this.treeView7.Nodes.Add(node);
             this.treeView7.Sorted = true;
-            Module1.Create_TreeView(this.AppPath + "\\Bada\\" + "Donor\\" + this.FileName, node, this.contextMenuStrip3);
+            Module1.FillFolder(this.AppPath + "\\Bada\\" + "Donor\\" + this.FileName, node, this.contextMenuStrip3);
             this.treeView7.EndUpdate();
             node.Expand();
             if (node.LastNode.Text == "System")
