@@ -272,7 +272,8 @@ namespace Wave_Remaker
         static TreeNode AddNode(TreeNode parent, string path, int image, ContextMenuStrip cms)
         {
             TreeNode node = new TreeNode(Path.GetFileName(path), image, image);
-            node.Tag = path;
+            // a full path: pictures are loaded by libgdiplus, which does not map "\\" on Mono
+            node.Tag = Path.GetFullPath(path);
             node.ContextMenuStrip = cms;
             parent.Nodes.Add(node);
             return node;

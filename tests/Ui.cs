@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Text;
@@ -50,7 +51,9 @@ namespace Wave_Remaker.Tests
         public static void Click(Form1 form, string name, params string[] dialogAnswers)
         {
             object control = form.GetType().GetField(name, Any).GetValue(form);
-            for (Control c = control as Control; c != null; c = c.Parent)
+            ToolStripItem item = control as ToolStripItem;
+            while (item != null && item.OwnerItem != null) item = item.OwnerItem;
+            for (Control c = item != null ? item.Owner : (Control)control; c != null; c = c.Parent)
                 if (c is TabPage) ((TabControl)c.Parent).SelectedTab = (TabPage)c;
             Do(form, () => { if (control is Button) ((Button)control).PerformClick(); else ((ToolStripItem)control).PerformClick(); }, dialogAnswers);
         }
@@ -77,7 +80,12 @@ namespace Wave_Remaker.Tests
         {
             foreach (Form f in Application.OpenForms)
             {
-                if (answers.Count == 0) return;
+                if (answers.Count == 0)
+                {
+                    // an unexpected dialog is shut so that the test fails instead of hanging
+                    if (f.Modal) { answers.Enqueue("unexpected dialog: " + f.Text); f.DialogResult = DialogResult.Cancel; timer.Stop(); }
+                    return;
+                }
                 if (owner.DeclaringType.IsInstanceOfType(f))
                 {
                     object dialog = owner.GetValue(f);
@@ -88,9 +96,26 @@ namespace Wave_Remaker.Tests
                     }
                     else
                     {
+                        // Mono's dialog deadlocks when closed while its thumbnail thread waits for the UI thread
+                        object view = Private<object>(typeof(FileDialog), dialog, "mwfFileView");
+                        object thumbs = Private<object>(view.GetType(), view, "thumbCreator");
+                        if (thumbs != null)
+                        {
+                            thumbs.GetType().GetField("stopped", Any).SetValue(thumbs, true);
+                            object busy = Private<object>(thumbs.GetType(), thumbs, "lockobject");
+                            if (!Monitor.TryEnter(busy)) return;
+                            Monitor.Exit(busy);
+                        }
                         Private<Control>(typeof(FileDialog), dialog, "fileNameComboBox").Text = answers.Dequeue();
                         Private<Button>(typeof(FileDialog), dialog, "openSaveButton").PerformClick();
                     }
+                    return;
+                }
+                if (f is LanguageID)
+                {
+                    foreach (Control c in f.Controls)
+                        if (c is TextBox) c.Text = answers.Dequeue();
+                    f.DialogResult = DialogResult.OK;
                     return;
                 }
                 if (f.GetType().Name == "MessageBoxForm")
@@ -150,19 +175,50 @@ namespace Wave_Remaker.Tests
             return t;
         }
 
-        // a plain file table; a name ending in "/" is a folder
-        public static byte[] Table(params string[] namesAndTexts)
+        // a plain file table of names and contents (text or bytes); a name ending in "/" is a folder
+        public static byte[] Table(params object[] namesAndData)
         {
             MemoryStream ms = new MemoryStream();
             BinaryWriter bw = new BinaryWriter(ms);
             bw.Write(0);
-            bw.Write(namesAndTexts.Length / 2);
-            for (int i = 0; i < namesAndTexts.Length; i += 2)
+            bw.Write(namesAndData.Length / 2);
+            for (int i = 0; i < namesAndData.Length; i += 2)
             {
-                byte[] name = Encoding.UTF8.GetBytes(namesAndTexts[i]), data = Encoding.UTF8.GetBytes(namesAndTexts[i + 1]);
+                byte[] name = Encoding.UTF8.GetBytes((string)namesAndData[i]);
+                byte[] data = namesAndData[i + 1] as byte[] ?? Encoding.UTF8.GetBytes((string)namesAndData[i + 1]);
                 bw.Write((ushort)name.Length); bw.Write(name); bw.Write(data.Length); bw.Write(data);
             }
             return ms.ToArray();
+        }
+
+        // dumps an .org holding these files into the firmware tree, as Dump file does
+        public static TreeView Dump(Form1 form, params object[] namesAndData)
+        {
+            Click(form, "dumpFileToolStripMenuItem", Write("fw.org", Table(namesAndData)));
+            return Get<TreeView>(form, "treeView6");
+        }
+
+        public static Bitmap Pattern(int width, int height)
+        {
+            Bitmap b = new Bitmap(width, height);
+            for (int x = 0; x < width; x++)
+                for (int y = 0; y < height; y++) b.SetPixel(x, y, Color.FromArgb(255, x * 40, y * 60, 100 + x));
+            return b;
+        }
+
+        public static byte[] Png(Bitmap b)
+        {
+            MemoryStream ms = new MemoryStream();
+            b.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+            return ms.ToArray();
+        }
+
+        public static void SamePixels(Image expected, Image actual)
+        {
+            Bitmap e = new Bitmap(expected), a = new Bitmap(actual);
+            Assert.Equal(e.Size, a.Size);
+            for (int x = 0; x < e.Width; x++)
+                for (int y = 0; y < e.Height; y++) Assert.Equal(e.GetPixel(x, y).ToArgb(), a.GetPixel(x, y).ToArgb());
         }
 
         public static byte[] Concat(params byte[][] parts)
