@@ -193,7 +193,7 @@ namespace Wave_Remaker
 						dir_png=path+@"\"+treeView7.Nodes[0].Text+@"\"+tn.Text+".png";
 
 						temp=new Bitmap(pictureBox1.Image);
-						temp.Save(dir_png, System.Drawing.Imaging.ImageFormat.Png);
+						temp.Save(Path.GetFullPath(dir_png), System.Drawing.Imaging.ImageFormat.Png);
 					}
 				}
 			}		   
@@ -226,7 +226,7 @@ namespace Wave_Remaker
 				string	dir_png=path+@"\"+treeView7.Nodes[0].Text+@"\"+treeView7.SelectedNode.Text+".png";
 
 				Bitmap	temp=new Bitmap(pictureBox1.Image);
-				temp.Save(dir_png, System.Drawing.Imaging.ImageFormat.Png);
+				temp.Save(Path.GetFullPath(dir_png), System.Drawing.Imaging.ImageFormat.Png);
 			}
 		}
 
