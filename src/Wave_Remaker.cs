@@ -341,7 +341,7 @@ namespace Wave_Remaker
 			for(c=0; c<dataGridView1.ColumnCount; c++) 
 			{
 				astr=dataGridView1.Columns[c].Name;
-				writer.Write(astr+sep);
+				writer.Write((c>0 ? sep : "")+astr);
 			}
 
 			writer.WriteLine();
@@ -349,6 +349,7 @@ namespace Wave_Remaker
 			{
 				for(c=0; c<dataGridView1.ColumnCount; c++) 
 				{
+					if(c>0) writer.Write(sep);
 					astr=dataGridView1.Rows[r].Cells[c].Value as string;
 
 					if(astr!=null)
@@ -361,8 +362,6 @@ namespace Wave_Remaker
 								writer.Write(astr[n]);
 						}
 					}
-
-					writer.Write(sep);
 				}
 
 				writer.WriteLine();
