@@ -135,19 +135,14 @@ namespace Wave_Remaker.Tests
 
         public static TreeNode Find(TreeView tree, string text)
         {
-            foreach (TreeNode n in tree.Nodes)
-            {
-                TreeNode found = n.Text == text ? n : FindIn(n, text);
-                if (found != null) return found;
-            }
-            return null;
+            return Find(tree.Nodes, text);
         }
 
-        static TreeNode FindIn(TreeNode node, string text)
+        static TreeNode Find(TreeNodeCollection nodes, string text)
         {
-            foreach (TreeNode n in node.Nodes)
+            foreach (TreeNode n in nodes)
             {
-                TreeNode found = n.Text == text ? n : FindIn(n, text);
+                TreeNode found = n.Text == text ? n : Find(n.Nodes, text);
                 if (found != null) return found;
             }
             return null;
