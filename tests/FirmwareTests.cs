@@ -64,6 +64,12 @@ namespace Wave_Remaker.Tests
             AssertDumped(Ui.Get<TreeView>(form, "treeView6"), "fs", Ui.Dir + "/Bada/fs");
             Ui.Drop(form, "treeView7_DragDrop", file);
             AssertDumped(Ui.Get<TreeView>(form, "treeView7"), "fs", Ui.Dir + "/Bada/Donor/fs");
+            Ui.Click(form, "closeDumpToolStripMenuItem3");
+            Assert.Empty(Ui.Get<TreeView>(form, "treeView7").Nodes);
+            Ui.Click(form, "dumpFileToolStripMenuItem3", Firmware("menu.ffs", "S8500", table));
+            AssertDumped(Ui.Get<TreeView>(form, "treeView7"), "menu", Ui.Dir + "/Bada/Donor/menu");
+            Ui.Click(form, "openDumpToolStripMenuItem3", Ui.Dir + "/Bada/fs");
+            AssertDumped(Ui.Get<TreeView>(form, "treeView7"), "fs", Ui.Dir + "/Bada/fs");
         }
 
         [Fact]
