@@ -367,8 +367,9 @@ namespace Wave_Remaker
                 bw.Write(debug);
                 foreach (string image in images)
                 {
-                    bw.Write(int.Parse(RC2Name(image)[1]));
-                    bw.Write(int.Parse(RC2Name(image)[2]));
+                    string[] name = RC2Name(image);
+                    bw.Write(int.Parse(name[1]));
+                    bw.Write(int.Parse(name[2]));
                 }
                 foreach (string image in images) bw.Write(File.ReadAllBytes(image));
                 bw.Write(ReadTrailer(folder) ?? ReadTrailer(dumpFolder) ?? NewTrailer("S8500", "rc2"));
