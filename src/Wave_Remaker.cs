@@ -79,6 +79,7 @@ namespace Wave_Remaker
 			richTextBox1.Visible=false;
 			pictureBox1.Visible=true;
 			dataGridView1.Visible=false;
+			tabControl1.SelectedIndex=0;
 		}
 
 		private void extractToolStripMenuItem_Click(object sender, System.EventArgs e)

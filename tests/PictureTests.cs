@@ -77,6 +77,7 @@ namespace Wave_Remaker.Tests
             Assert.Equal(Color.FromArgb(10, 20, 30).ToArgb(), ((Bitmap)picture.Image).GetPixel(0, 0).ToArgb());
 
             Ui.Click(form, "button2", Ui.Dir + "/p.png");
+            Assert.Equal(0, Ui.Get<TabControl>(form, "tabControl1").SelectedIndex);
             Ui.SamePixels(Ui.Pattern(3, 2), picture.Image);
             Ui.Click(form, "button2", Ui.Write("junk.bin", new byte[] { 1, 2, 3 }));
             Assert.Null(picture.Image);
