@@ -73,7 +73,9 @@ namespace Wave_Remaker.Tests
         {
             Form1 form = Ui.NewForm();
             DataGridView grid = Open(form);
-            grid.CurrentCell = grid[2, 0];
+            grid.CurrentCell = grid[1, 0];
+            System.Drawing.Rectangle cell = grid.GetCellDisplayRectangle(2, 1, false);
+            Ui.Call(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, cell.X + 2, cell.Y + 2, 0));
             Ui.Click(form, "exportLanguageTotxtToolStripMenuItem", Ui.Dir + "/fr.txt");
             grid.CurrentCell = grid[1, 0];
             Ui.Click(form, "importLanguageFromtxtToolStripMenuItem", Ui.Dir + "/fr.txt");

@@ -400,7 +400,7 @@ namespace Wave_Remaker
             }
             this.dataGridView1.CurrentCell.Selected = false;
             this.dataGridView1.Rows[e.RowIndex].Cells[e.ColumnIndex].Selected = true;
-            this.dataGridView1.CurrentCell = this.dataGridView1.SelectedCells[0];
+            this.dataGridView1.CurrentCell = this.dataGridView1.Rows[e.RowIndex].Cells[e.ColumnIndex];
         }
 
         private void saveChangesToolStripMenuItem_Click(object sender, EventArgs e)
