@@ -70,6 +70,7 @@ namespace Wave_Remaker.Tests
             AssertDumped(Ui.Get<TreeView>(form, "treeView7"), "menu", Ui.Dir + "/Bada/Donor/menu");
             Ui.Click(form, "openDumpToolStripMenuItem3", Ui.Dir + "/Bada/fs");
             AssertDumped(Ui.Get<TreeView>(form, "treeView7"), "fs", Ui.Dir + "/Bada/fs");
+            Assert.Same(Ui.Get<ContextMenuStrip>(form, "contextMenuStrip3"), Ui.Find(Ui.Get<TreeView>(form, "treeView7"), "a.txt").ContextMenuStrip);
         }
 
         [Fact]

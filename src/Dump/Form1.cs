@@ -442,7 +442,7 @@ namespace Wave_Remaker
             m_newTN.Tag = FolderName;
             _treeView.Nodes.Add(m_newTN);
             _treeView.Sorted = true;
-            Module1.FillFolder(FolderName, m_newTN, contextMenuStrip1);
+            Module1.FillFolder(FolderName, m_newTN, _treeView == treeView7 ? contextMenuStrip3 : contextMenuStrip1);
             
             _treeView.EndUpdate();
             
