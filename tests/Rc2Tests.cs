@@ -90,6 +90,7 @@ namespace Wave_Remaker.Tests
                     Ui.Click(form, "closeDumpToolStripMenuItem2");
                     Ui.Click(form, "dumpFileToolStripMenuItem1", Rc2(model + ".rc2", model, false));
                     string saved = Ui.Dir + "/saved" + model + level + ".rc2";
+                    tree.TopNode = tree.Nodes[0].Nodes[1];
                     Ui.Click(form, levels[level], saved);
                     byte[] data = File.ReadAllBytes(saved);
                     int payload = data.Length - 1024;

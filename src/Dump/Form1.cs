@@ -187,7 +187,7 @@ namespace Wave_Remaker
                 string m_name = null;
                 TreeNode m_preSelectTN = _treeView.SelectedNode;
 
-                m_name = _treeView.TopNode.Text;
+                m_name = _treeView.Nodes[0].Text;
                 
                 _treeView.BeginUpdate();
                 _treeView.Nodes.Clear();
@@ -243,7 +243,7 @@ namespace Wave_Remaker
                 string m_name = null;
                 TreeNode m_preSelectTN = _treeView.SelectedNode;
 
-                m_name = _treeView.TopNode.Text;
+                m_name = _treeView.Nodes[0].Text;
                 _treeView.BeginUpdate();
                 _treeView.Nodes.Clear();
                 
@@ -796,9 +796,9 @@ namespace Wave_Remaker
             info_fw_save = new FileInfo(oDialog.FileName);
             SavePath = info_fw_save.DirectoryName;
 
-            Module1.CreateWholeFile(SaveFilePath, treeView2.TopNode.Tag as string, (AppPath + "\\Bada\\" + FileNamerc2), debug);
+            Module1.CreateWholeFile(SaveFilePath, treeView2.Nodes[0].Tag as string, (AppPath + "\\Bada\\" + FileNamerc2), debug);
 
-            if (Module1.get_PF((string)treeView2.TopNode.Tag) == 8600)
+            if (Module1.get_PF((string)treeView2.Nodes[0].Tag) == 8600)
             {
                 temp_file = SaveFilePath + ".tmp";
                 Module1.CombineMultipleFiles(SaveFilePath, temp_file, 0, Module1.get_RC2Size(SaveFilePath));
