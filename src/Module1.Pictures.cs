@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -130,33 +129,33 @@ namespace Wave_Remaker
             }
             File.WriteAllBytes(binPath, data);
 
-            // a .bin whose "bytes" no longer matches its length is left over from an earlier replace
-            List<string> files = new List<string>();
-            foreach (string file in Directory.GetFiles(Path.GetDirectoryName(binPath), "*.bin"))
+            // the pack is rebuilt from itself: every item as it stands, but the one that binPath names
+            byte[] rbm = File.ReadAllBytes(rbmPath);
+            int count = BitConverter.ToInt32(rbm, 0);
+            byte[][] items = new byte[count][];
+            for (int i = 0; i < count; i++)
             {
-                if (Path.GetFileName(file) == Path.GetFileName(binPath) || BinFields(file)[10] == new FileInfo(file).Length.ToString())
-                    files.Add(file);
+                int h = 4 + i * 28;
+                items[i] = data;
+                if (BitConverter.ToUInt32(rbm, h) != uint.Parse(f[1]))
+                {
+                    items[i] = new byte[BitConverter.ToInt32(rbm, h + 24)];
+                    Array.Copy(rbm, BitConverter.ToInt32(rbm, h + 20), items[i], 0, items[i].Length);
+                }
             }
-            files.Sort(delegate (string a, string b) { return uint.Parse(BinFields(a)[1]).CompareTo(uint.Parse(BinFields(b)[1])); });
 
             BinaryWriter bw = new BinaryWriter(File.Create(rbmPath));
-            bw.Write(files.Count);
-            long offset = 4 + files.Count * 28;
-            foreach (string file in files)
+            bw.Write(count);
+            long offset = 4 + count * 28;
+            for (int i = 0; i < count; i++)
             {
-                f = BinFields(file);
-                long length = new FileInfo(file).Length;
-                bw.Write(uint.Parse(f[1]));
-                bw.Write(uint.Parse(f[4]));
-                bw.Write(uint.Parse(f[3]));
-                bw.Write(uint.Parse(f[6]));
-                bw.Write(uint.Parse(f[8]));
+                bw.Write(rbm, 4 + i * 28, 20);
                 bw.Write((uint)offset);
-                bw.Write((uint)length);
-                offset += length;
+                bw.Write((uint)items[i].Length);
+                offset += items[i].Length;
             }
-            foreach (string file in files)
-                bw.Write(File.ReadAllBytes(file));
+            foreach (byte[] item in items)
+                bw.Write(item);
             bw.Close();
         }
 

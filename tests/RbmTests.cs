@@ -13,21 +13,21 @@ namespace Wave_Remaker.Tests
         static readonly byte[] png = Ui.Png(Ui.Pattern(3, 2));
 
         // count, then {id, width, height, bits, method, offset, length} per item, then the data
-        static byte[] Rbm()
+        static byte[] Rbm(int count = 3)
         {
             MemoryStream ms = new MemoryStream();
             BinaryWriter bw = new BinaryWriter(ms);
             uint[][] items = { new uint[] { 5, 2, 2, 16, 2 }, new uint[] { 7, 2, 2, 32, 2 }, new uint[] { 9, 3, 2, 32, 3 } };
             byte[][] data = { raw16, raw32, png };
-            int offset = 4 + 3 * 28;
-            bw.Write(3);
-            for (int i = 0; i < 3; i++)
+            int offset = 4 + count * 28;
+            bw.Write(count);
+            for (int i = 0; i < count; i++)
             {
                 foreach (uint v in items[i]) bw.Write(v);
                 bw.Write(offset); bw.Write(data[i].Length);
                 offset += data[i].Length;
             }
-            foreach (byte[] d in data) bw.Write(d);
+            for (int i = 0; i < count; i++) bw.Write(data[i]);
             return ms.ToArray();
         }
 
@@ -106,6 +106,22 @@ namespace Wave_Remaker.Tests
             Assert.Equal(raw16, ((Item)items.Nodes[0].Nodes[0].Tag).data);
             Assert.Equal(png, ((Item)items.Nodes[0].Nodes[2].Tag).data);
             Ui.SamePixels(Ui.Pattern(2, 2), Show(form, items, 1));
+        }
+
+        [Fact]
+        public void ReplacePictureKeepsToItsOwnPackOfTheSameName()
+        {
+            Form1 form = Ui.NewForm();
+            TreeView items = Open(form);
+            Show(form, items, 1);
+            Ui.Pattern(2, 2).Save(Ui.Dir + "/new.png");
+            Ui.Click(form, "replacePictureToolStripMenuItem", Ui.Dir + "/new.png");
+            Ui.Click(form, "dumpFileToolStripMenuItem", Ui.Write("other.org", Ui.Table("pack.rbm", Rbm(2))));
+            Ui.ClickNode(form, "treeView6", Ui.Find(Ui.Get<TreeView>(form, "treeView6"), "pack.rbm"));
+            Show(form, items, 0);
+            Ui.Click(form, "replacePictureToolStripMenuItem", Ui.Dir + "/new.png");
+            Assert.Equal(2, items.Nodes[0].Nodes.Count);
+            Assert.Equal(raw32, ((Item)items.Nodes[0].Nodes[1].Tag).data);
         }
     }
 }
