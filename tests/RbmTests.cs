@@ -106,16 +106,8 @@ namespace Wave_Remaker.Tests
             Assert.Equal(raw16, ((Item)items.Nodes[0].Nodes[0].Tag).data);
             Assert.Equal(png, ((Item)items.Nodes[0].Nodes[2].Tag).data);
             Ui.SamePixels(Ui.Pattern(2, 2), Show(form, items, 1));
-        }
 
-        [Fact]
-        public void ReplacePictureKeepsToItsOwnPackOfTheSameName()
-        {
-            Form1 form = Ui.NewForm();
-            TreeView items = Open(form);
-            Show(form, items, 1);
-            Ui.Pattern(2, 2).Save(Ui.Dir + "/new.png");
-            Ui.Click(form, "replacePictureToolStripMenuItem", Ui.Dir + "/new.png");
+            // a second firmware's pack of the same name keeps only its own items
             Ui.Click(form, "dumpFileToolStripMenuItem", Ui.Write("other.org", Ui.Table("pack.rbm", Rbm(2))));
             Ui.ClickNode(form, "treeView6", Ui.Find(Ui.Get<TreeView>(form, "treeView6"), "pack.rbm"));
             Show(form, items, 0);
