@@ -91,8 +91,7 @@ namespace Wave_Remaker
                 item.item_height = BitConverter.ToUInt32(rbm, h + 8);
                 item.item_bit_format = BitConverter.ToUInt32(rbm, h + 12);
                 item.item_compression_method = BitConverter.ToUInt32(rbm, h + 16);
-                item.data = new byte[BitConverter.ToInt32(rbm, h + 24)];
-                Array.Copy(rbm, BitConverter.ToInt32(rbm, h + 20), item.data, 0, item.data.Length);
+                item.data = ItemData(rbm, h);
 
                 TreeNode node = new TreeNode("ID " + item.item_ID + ", size " + item.item_height + "x" + item.item_width + ", bpp " + item.item_bit_format + ", method " + item.item_compression_method + ", bytes " + item.data.Length, 2, 2);
                 node.Tag = item;
@@ -132,17 +131,10 @@ namespace Wave_Remaker
             // the pack is rebuilt from itself: every item as it stands, but the one that binPath names
             byte[] rbm = File.ReadAllBytes(rbmPath);
             int count = BitConverter.ToInt32(rbm, 0);
+            uint id = uint.Parse(f[1]);
             byte[][] items = new byte[count][];
             for (int i = 0; i < count; i++)
-            {
-                int h = 4 + i * 28;
-                items[i] = data;
-                if (BitConverter.ToUInt32(rbm, h) != uint.Parse(f[1]))
-                {
-                    items[i] = new byte[BitConverter.ToInt32(rbm, h + 24)];
-                    Array.Copy(rbm, BitConverter.ToInt32(rbm, h + 20), items[i], 0, items[i].Length);
-                }
-            }
+                items[i] = BitConverter.ToUInt32(rbm, 4 + i * 28) == id ? data : ItemData(rbm, 4 + i * 28);
 
             BinaryWriter bw = new BinaryWriter(File.Create(rbmPath));
             bw.Write(count);
@@ -157,6 +149,14 @@ namespace Wave_Remaker
             foreach (byte[] item in items)
                 bw.Write(item);
             bw.Close();
+        }
+
+        // the bytes of the item whose header starts at h: data offset at h + 20, length at h + 24
+        private static byte[] ItemData(byte[] rbm, int h)
+        {
+            byte[] data = new byte[BitConverter.ToInt32(rbm, h + 24)];
+            Array.Copy(rbm, BitConverter.ToInt32(rbm, h + 20), data, 0, data.Length);
+            return data;
         }
 
         // "ID <id>, size <height>x<width>, bpp <bits>, method <m>, bytes <length>.bin"
