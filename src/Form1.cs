@@ -488,27 +488,27 @@ namespace Wave_Remaker
             
             if (arg.dumpfs == true)
             {
-                toolStripStatusLabel1.Text = "Dump running...";
+                worker.ReportProgress(0, "Dump running...");
                 Module1.Disassembly_FS(arg.buffer, arg.path,  arg.wave3, worker);
             }
             else if (arg.dumprc1 == true)
             {
-                toolStripStatusLabel1.Text = "Dump running...";
+                worker.ReportProgress(0, "Dump running...");
                 Module1.Disassembly_RC1(arg.buffer, arg.path, arg.wave3, worker);
             }
             else if (arg.dumporg == true)
             {
-                toolStripStatusLabel1.Text = "Dump running...";
+                worker.ReportProgress(0, "Dump running...");
                 Module1.Disassembly_ORG(arg.buffer, arg.path, worker);
             }
             else if (arg.dumpcsc == true)
             {
-                toolStripStatusLabel1.Text = "Dump running...";
+                worker.ReportProgress(0, "Dump running...");
                 Module1.Disassembly_CSC(arg.buffer, arg.path, arg.wave3, worker);
             }
             else if (arg.dumpsmt == true)
             {
-                toolStripStatusLabel1.Text = "Dump running...";
+                worker.ReportProgress(0, "Dump running...");
                 Module1.Disassembly_SMT(arg.buffer, arg.path, worker);
             }
             
@@ -516,9 +516,11 @@ namespace Wave_Remaker
         private void backgroundWorker1_ProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e)
         {
             toolStripProgressBar2.Value = e.ProgressPercentage;
+            if (e.UserState != null) toolStripStatusLabel1.Text = (string)e.UserState;
         }
         private void backgroundWorker1_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
+            if (WorkerFailed(e)) return;
             TreeNode Node2 = null;
             treeView6.BeginUpdate();
             treeView6.Nodes.Clear();
@@ -533,7 +535,7 @@ namespace Wave_Remaker
 
             treeView6.EndUpdate();
             Node2.Expand();
-            if (Node2.LastNode.Text == "System")
+            if (Node2.LastNode != null && Node2.LastNode.Text == "System")
             {
                 Node2.LastNode.Expand();
             }
@@ -544,6 +546,17 @@ namespace Wave_Remaker
 
         }
 
+        // a worker that threw says so, instead of going on as if it had completed
+        private bool WorkerFailed(System.ComponentModel.RunWorkerCompletedEventArgs e)
+        {
+            if (e.Error == null)
+                return false;
+            toolStripProgressBar2.Value = 0;
+            toolStripStatusLabel1.Text = "Error...";
+            MessageBox.Show(e.Error.Message, "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            return true;
+        }
+
         private void backgroundWorker2_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
             DumpArgumentSave arg = null;
@@ -552,7 +565,7 @@ namespace Wave_Remaker
             worker = sender as BackgroundWorker;
             arg = new DumpArgumentSave();
             arg = e.Argument as DumpArgumentSave;
-            toolStripStatusLabel1.Text = "Save running...";
+            worker.ReportProgress(0, "Save running...");
             if (arg.saveapp == true)
             {
                 Module1.mq(arg.SaveFileName, arg.TopNode, worker);
@@ -574,10 +587,12 @@ namespace Wave_Remaker
         private void backgroundWorker2_ProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e)
         {
             toolStripProgressBar2.Value = e.ProgressPercentage;
+            if (e.UserState != null) toolStripStatusLabel1.Text = (string)e.UserState;
         }
 
         private void backgroundWorker2_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
+            if (WorkerFailed(e)) return;
             toolStripProgressBar2.Value = 0;
             toolStripStatusLabel1.Text = "Save completed...";
   
@@ -600,7 +615,7 @@ namespace Wave_Remaker
             worker = sender as BackgroundWorker;
             arg = new DumpArgument();
             arg = e.Argument as DumpArgument;
-            toolStripStatusLabel1.Text = "Dump running...";
+            worker.ReportProgress(0, "Dump running...");
             
 
             if (arg.br.ReadInt32() == 0)
@@ -632,10 +647,12 @@ namespace Wave_Remaker
         private void backgroundWorker4_ProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e)
         {
             toolStripProgressBar2.Value = e.ProgressPercentage;
+            if (e.UserState != null) toolStripStatusLabel1.Text = (string)e.UserState;
         }
 
         private void backgroundWorker4_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
+            if (WorkerFailed(e)) return;
             toolStripProgressBar2.Value = 0;
             toolStripStatusLabel1.Text = "Completed...";
         }
@@ -650,7 +667,7 @@ namespace Wave_Remaker
 
             if (arg.decrypt == true)
             {
-                toolStripStatusLabel1.Text = "Decrypt running...";
+                worker.ReportProgress(0, "Decrypt running...");
                 if (arg.wave3)
                 {
                     Module1.mg(arg.path, arg.SaveFileName,96, 1024);
@@ -662,13 +679,13 @@ namespace Wave_Remaker
 
             else if (arg.imgCompress == true)
             {
-                toolStripStatusLabel1.Text = "Img convert running...";
+                worker.ReportProgress(0, "Img convert running...");
                 Module1.pc(arg.path, arg.SaveFileName, worker);
             }
 
             else if (arg.encrypt == true)
             {
-                toolStripStatusLabel1.Text = "Encrypt running...";
+                worker.ReportProgress(0, "Encrypt running...");
                 if (arg.wave3)
                 {
                     Module1.mh(arg.path, arg.SaveFileName, 96, 1024);
@@ -679,38 +696,38 @@ namespace Wave_Remaker
             }
             else if (arg.decrypt_decompress == true)
             {
-                toolStripStatusLabel1.Text = "Decrypt and Decompress running...";
+                worker.ReportProgress(0, "Decrypt and Decompress running...");
                 Module1.nm(arg.path, arg.SaveFileName, worker);
             }
             else if (arg.decompress == true)
             {
-                toolStripStatusLabel1.Text = "Decompress running...";
+                worker.ReportProgress(0, "Decompress running...");
                 Module1.nn(arg.path, arg.SaveFileName, worker);
             }
             else if (arg.sign == true)
             {
-                toolStripStatusLabel1.Text = "Sign running...";
+                worker.ReportProgress(0, "Sign running...");
                 Module1.ModRC2Checksum(arg.path);
             }
             else if (arg.save_images == true)
             {
-                toolStripStatusLabel1.Text = "Save image running...";
+                worker.ReportProgress(0, "Save image running...");
                 Module1.ox(arg.path, arg.SaveFileName, worker);
 
             }
             else if (arg.decode_folder == true)
             {
-                toolStripStatusLabel1.Text = "Decode folder running...";
+                worker.ReportProgress(0, "Decode folder running...");
                 Module1.oy(arg.path, arg.SaveFileName,arg.ext , worker);
             }
             else if (arg.encode_folder == true)
             {
-                toolStripStatusLabel1.Text = "Encode folder running...";
+                worker.ReportProgress(0, "Encode folder running...");
                 Module1.pf(arg.path, arg.SaveFileName,arg.ext, worker);
             }
             else if (arg.imgConvert == true)
             {
-                toolStripStatusLabel1.Text = "Encode image running...";
+                worker.ReportProgress(0, "Encode image running...");
                 Module1.pj(arg.path, arg.SaveFileName, arg.ext);
             }
         }
@@ -718,10 +735,12 @@ namespace Wave_Remaker
         private void backgroundWorker3_ProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e)
         {
             toolStripProgressBar2.Value = e.ProgressPercentage;
+            if (e.UserState != null) toolStripStatusLabel1.Text = (string)e.UserState;
         }
 
         private void backgroundWorker3_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
+            if (WorkerFailed(e)) return;
             TreeNode Node = null;
             treeView2.BeginUpdate();
             treeView2.Nodes.Clear();

@@ -41,8 +41,15 @@ namespace Wave_Remaker
         {
             if (files.Length == 0) return;
             string file = files[index++ % files.Length];
-            if (Path.GetExtension(file).ToLower() == ".img") Module1.ow(File.ReadAllBytes(file), pictureBox1);
-            else pictureBox1.Load(file);
+            try
+            {
+                if (Path.GetExtension(file).ToLower() == ".img") Module1.ow(File.ReadAllBytes(file), pictureBox1);
+                else pictureBox1.Load(file);
+            }
+            catch (Exception)
+            {
+                return; // a damaged picture is skipped: the next tick shows the next one
+            }
             Text = "Play - " + Path.GetFileName(file);
         }
     }

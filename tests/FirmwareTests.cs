@@ -53,6 +53,18 @@ namespace Wave_Remaker.Tests
                 string name = Path.GetFileNameWithoutExtension(file);
                 AssertDumped(Ui.Get<TreeView>(form, "treeView6"), name, Ui.Dir + "/Bada/" + name);
             }
+
+            // an empty table gives an empty tree; a damaged one is reported, with no tree built from what came out
+            TreeView tree = Ui.Dump(form);
+            Assert.Empty(tree.Nodes[0].Nodes);
+            Assert.Equal("Dump completed...", Ui.Get<ToolStripStatusLabel>(form, "toolStripStatusLabel1").Text);
+            Ui.Click(form, "openDumpToolStripMenuItem", Ui.Dir + "/Bada/fw");
+            Assert.Same(tree.Nodes[0], tree.SelectedNode);
+            byte[] damaged = Ui.Table("a.txt", "hello");
+            damaged[4] = 5;
+            Ui.Click(form, "dumpFileToolStripMenuItem", Ui.Write("damaged.org", damaged), "OK");
+            Assert.Empty(tree.Nodes);
+            Assert.Equal("Error...", Ui.Get<ToolStripStatusLabel>(form, "toolStripStatusLabel1").Text);
         }
 
         [Fact]

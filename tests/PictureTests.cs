@@ -75,6 +75,8 @@ namespace Wave_Remaker.Tests
             Assert.Equal(Color.FromArgb(0, 255, 0).ToArgb(), ((Bitmap)picture.Image).GetPixel(1, 0).ToArgb());
             Ui.Drop(form, "treeView6_DragDrop", Ui.Write("ID 2, size 1x2, bpp 32, method 2, bytes 8.bin", new byte[] { 30, 20, 10, 255, 0, 0, 0, 255 }));
             Assert.Equal(Color.FromArgb(10, 20, 30).ToArgb(), ((Bitmap)picture.Image).GetPixel(0, 0).ToArgb());
+            Ui.Drop(form, "treeView6_DragDrop", Ui.Write("plain.bin", Ui.Png(Ui.Pattern(2, 2))));
+            Ui.SamePixels(Ui.Pattern(2, 2), picture.Image);
 
             Ui.Click(form, "button2", Ui.Dir + "/p.png");
             Assert.Equal(0, Ui.Get<TabControl>(form, "tabControl1").SelectedIndex);
@@ -103,13 +105,14 @@ namespace Wave_Remaker.Tests
             Form1 form = Ui.NewForm();
             Directory.CreateDirectory(Ui.Dir + "/show");
             Ui.Pattern(2, 2).Save(Ui.Dir + "/show/a.png");
-            Ui.Pattern(3, 3).Save(Ui.Dir + "/show/b.png");
+            File.WriteAllText(Ui.Dir + "/show/b.png", "damaged");
+            Ui.Pattern(3, 3).Save(Ui.Dir + "/show/c.png");
             PLAY play = new PLAY();
             Ui.Do(form, play.Show, Ui.Dir + "/show");
             string first = play.Text;
-            for (int i = 0; i < 150 && play.Text == first; i++) { Application.DoEvents(); Thread.Sleep(10); }
+            for (int i = 0; i < 300 && play.Text == first; i++) { Application.DoEvents(); Thread.Sleep(10); }
             Assert.Equal("Play - a.png", first);
-            Assert.Equal("Play - b.png", play.Text);
+            Assert.Equal("Play - c.png", play.Text);
             play.Close();
         }
     }

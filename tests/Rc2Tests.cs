@@ -76,6 +76,17 @@ namespace Wave_Remaker.Tests
             byte[] changed = File.ReadAllBytes(Ui.Dir + "/Bada/plain/0 2x2 tier0.bin");
             Assert.Equal(Module1.GetShortRGB(40, 0, 101), BitConverter.ToInt16(changed, 2));
             Assert.Equal(Module1.GetShortRGB(0, 60, 100), BitConverter.ToInt16(changed, 4));
+
+            // a 24 bit picture's rows are padded to 4 bytes; an unsupported format leaves the image as it was
+            Ui.Pattern(2, 2).Clone(new System.Drawing.Rectangle(0, 0, 2, 2), System.Drawing.Imaging.PixelFormat.Format24bppRgb).Save(Ui.Dir + "/new.bmp", System.Drawing.Imaging.ImageFormat.Bmp);
+            Ui.Click(form, "openImageToolStripMenuItem", Ui.Dir + "/new.bmp");
+            File.WriteAllBytes(Ui.Dir + "/Bada/plain/0 2x2 tier0.bin", image0);
+            Ui.Click(form, "changeImageToolStripMenuItem");
+            Assert.Equal(changed, File.ReadAllBytes(Ui.Dir + "/Bada/plain/0 2x2 tier0.bin"));
+            Ui.Pattern(2, 2).Save(Ui.Dir + "/new.gif", System.Drawing.Imaging.ImageFormat.Gif);
+            Ui.Click(form, "openImageToolStripMenuItem", Ui.Dir + "/new.gif");
+            Ui.Click(form, "changeImageToolStripMenuItem", "OK");
+            Assert.Equal(changed, File.ReadAllBytes(Ui.Dir + "/Bada/plain/0 2x2 tier0.bin"));
         }
 
         [Fact]

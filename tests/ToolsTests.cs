@@ -45,6 +45,8 @@ namespace Wave_Remaker.Tests
             Assert.Equal(Ui.Concat(payload, trailer), File.ReadAllBytes(Ui.Dir + "/out.rc1"));
             Ui.Click(form, "button15", Ui.Dir + "/out.rc1", Ui.Dir + "/again.rc1");
             Assert.Equal(Ui.Concat(payload, trailer), File.ReadAllBytes(Ui.Dir + "/again.rc1"));
+            Ui.Click(form, "button15", Ui.Write("damaged.rc1", Ui.Concat(Noise(2000), trailer)), Ui.Dir + "/none.rc1", "OK");
+            Assert.Equal("Error...", Ui.Get<ToolStripStatusLabel>(form, "toolStripStatusLabel1").Text);
         }
 
         [Fact]

@@ -30,6 +30,7 @@ namespace Wave_Remaker.Tests
             Directory.CreateDirectory(Dir);
             Environment.CurrentDirectory = Dir;
             answers.Clear();
+            Control.CheckForIllegalCrossThreadCalls = true; // a worker that touches a control throws, as on Windows
             Form1 form = new Form1();
             form.Show();
             Application.DoEvents();
@@ -83,8 +84,8 @@ namespace Wave_Remaker.Tests
                 if (answers.Count == 0)
                 {
                     // an unexpected dialog is shut so that the test fails instead of hanging
-                    if (f.Modal) { answers.Enqueue("unexpected dialog: " + f.Text); f.DialogResult = DialogResult.Cancel; timer.Stop(); }
-                    return;
+                    if (f.Modal) { answers.Enqueue("unexpected dialog: " + f.Text); f.DialogResult = DialogResult.Cancel; timer.Stop(); return; }
+                    continue;
                 }
                 if (owner.DeclaringType.IsInstanceOfType(f))
                 {
@@ -156,8 +157,7 @@ namespace Wave_Remaker.Tests
         public static void Drop(Form1 form, string handler, object data)
         {
             DataObject o = data is TreeNode ? new DataObject(DataFormats.FileDrop, data) : new DataObject(DataFormats.FileDrop, new string[] { (string)data });
-            Call(form, handler, null, new DragEventArgs(o, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
-            Wait(form);
+            Do(form, () => Call(form, handler, null, new DragEventArgs(o, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy)));
         }
 
         //===================== test files =====================

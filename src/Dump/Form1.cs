@@ -308,7 +308,7 @@ namespace Wave_Remaker
                 pictureBox1.Visible = true;
                 dataGridView1.Visible = false;
 
-                uint type_bin_files = UInt32.Parse(info_elements[8]);
+                uint type_bin_files = info_elements.Length > 8 ? UInt32.Parse(info_elements[8]) : 0;
                 if (type_bin_files == 2)
                 {
                     uint height = UInt32.Parse(info_elements[3]);
@@ -447,7 +447,7 @@ namespace Wave_Remaker
             _treeView.EndUpdate();
             
             m_newTN.Expand();
-            if (m_newTN.LastNode.Text == "System")
+            if (m_newTN.LastNode != null && m_newTN.LastNode.Text == "System")
                 m_newTN.LastNode.Expand();
             
             _treeView.SelectedNode = m_newTN;
@@ -710,7 +710,10 @@ namespace Wave_Remaker
             // get description of new image
             sourceBitmap = new Bitmap(pictureBox5.Tag as string);
             if (width != sourceBitmap.Width || height != sourceBitmap.Height)
+            {
+                sourceBitmap.Dispose();
                 return;
+            }
 
             Rectangle rectangle = new Rectangle(0, 0, sourceBitmap.Width, sourceBitmap.Height);
 
@@ -720,14 +723,19 @@ namespace Wave_Remaker
             int bytes = Math.Abs(sourceData.Stride) * sourceBitmap.Height;
             buffer = new byte[bytes];
             Marshal.Copy(pointer, buffer, 0, bytes);
+            sourceBitmap.UnlockBits(sourceData);
+            sourceBitmap.Dispose();
 
             shortArray = new byte[2];
 
-            binWriter = new BinaryWriter((Stream)File.Create(path));
+            // the image is written to the file only once its pixel format is known to be supported
+            binWriter = new BinaryWriter(new MemoryStream());
 
-            if (sourceBitmap.PixelFormat == PixelFormat.Format24bppRgb)
+            if (sourceData.PixelFormat == PixelFormat.Format24bppRgb)
             {
-                for (i = 0; i < buffer.Length; i = i + 3)
+                // each row is padded to a multiple of 4 bytes: only its width * 3 bytes are pixels
+                for (int y = 0; y < height; y++)
+                for (i = y * sourceData.Stride; i < y * sourceData.Stride + width * 3; i = i + 3)
                 {
                     byte B = buffer[i];
                     byte G = buffer[i + 1];
@@ -739,7 +747,7 @@ namespace Wave_Remaker
                     binWriter.BaseStream.Write(shortArray, 0, shortArray.Length);
                 }
             }
-            else if (sourceBitmap.PixelFormat == PixelFormat.Format32bppRgb || sourceBitmap.PixelFormat == PixelFormat.Format32bppArgb)
+            else if (sourceData.PixelFormat == PixelFormat.Format32bppRgb || sourceData.PixelFormat == PixelFormat.Format32bppArgb)
             {
                 for (j = 0; j < buffer.Length; j = j + 4)
                 {
@@ -754,8 +762,12 @@ namespace Wave_Remaker
                 }
             }
             else
+            {
                 System.Windows.Forms.MessageBox.Show("Pixel_format not supported", "ERROR", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                return;
+            }
 
+            File.WriteAllBytes(path, ((MemoryStream)binWriter.BaseStream).ToArray());
             binWriter.Close();
 
             Bitmap bitmap = Module1.ShowTIER_0(width, height, path);

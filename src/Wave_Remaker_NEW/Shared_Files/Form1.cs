@@ -294,27 +294,27 @@ namespace Wave_Remaker
             argument = e.Argument as DumpArgument;
             if (argument.dumpfs)
             {
-                this.toolStripStatusLabel1.Text = "Dump running...";
+                worker.ReportProgress(0, "Dump running...");
                 Module1.Disassembly_FS(argument.buffer, argument.path, argument.wave3, worker);
             }
             else if (argument.dumprc1)
             {
-                this.toolStripStatusLabel1.Text = "Dump running...";
+                worker.ReportProgress(0, "Dump running...");
                 Module1.Disassembly_RC1(argument.buffer, argument.path, argument.wave3, worker);
             }
             else if (argument.dumporg)
             {
-                this.toolStripStatusLabel1.Text = "Dump running...";
+                worker.ReportProgress(0, "Dump running...");
                 Module1.Disassembly_ORG(argument.buffer, argument.path, worker);
             }
             else if (argument.dumpcsc)
             {
-                this.toolStripStatusLabel1.Text = "Dump running...";
+                worker.ReportProgress(0, "Dump running...");
                 Module1.Disassembly_CSC(argument.buffer, argument.path, argument.wave3, worker);
             }
             else if (argument.dumpsmt)
             {
-                this.toolStripStatusLabel1.Text = "Dump running...";
+                worker.ReportProgress(0, "Dump running...");
                 Module1.Disassembly_SMT(argument.buffer, argument.path, worker);
             }
         }
@@ -322,10 +322,12 @@ namespace Wave_Remaker
         private void backgroundWorker5_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
             this.toolStripProgressBar2.Value = e.ProgressPercentage;
+            if (e.UserState != null) this.toolStripStatusLabel1.Text = (string) e.UserState;
         }
 
         private void backgroundWorker5_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (this.WorkerFailed(e)) return;
             TreeNode node = null;
             this.treeView7.BeginUpdate();
             this.treeView7.Nodes.Clear();
@@ -337,7 +339,7 @@ namespace Wave_Remaker
             Module1.FillFolder(this.AppPath + "\\Bada\\" + "Donor\\" + this.FileName, node, this.contextMenuStrip3);
             this.treeView7.EndUpdate();
             node.Expand();
-            if (node.LastNode.Text == "System")
+            if (node.LastNode != null && node.LastNode.Text == "System")
             {
                 node.LastNode.Expand();
             }
