@@ -794,16 +794,19 @@ namespace Wave_Remaker
                 {
                     newimage = new Bitmap(pictureBox.Image);
                     newimage.Save(OpenFileName, System.Drawing.Imaging.ImageFormat.Bmp);
+                    newimage.Dispose();
                 }
                 else if (ext == ".png")
                 {
                     pt = new Bitmap(pictureBox.Image);
                     pt.Save(OpenFileName, System.Drawing.Imaging.ImageFormat.Png);
+                    pt.Dispose();
                 }
                 else if (ext == ".jpg")
                 {
                     pict2 = new Bitmap(pictureBox.Image);
                     pict2.Save(OpenFileName, System.Drawing.Imaging.ImageFormat.Jpeg);
+                    pict2.Dispose();
                 }
                 else
                 {
@@ -928,6 +931,7 @@ namespace Wave_Remaker
                     StartInfo.FileName = filename;
                     StartInfo.UseShellExecute = true;
                     Process P = Process.Start(StartInfo);
+                    if (P != null) P.Dispose();
                 }
             }
         }

@@ -48,7 +48,8 @@ namespace Wave_Remaker
 
         public static void ox(string src, string dst, BackgroundWorker worker)
         {
-            SaveByExtension(ReadImg(File.ReadAllBytes(src)), dst);
+            using (Bitmap picture = ReadImg(File.ReadAllBytes(src)))
+                SaveByExtension(picture, dst);
         }
 
         public static void oy(string src, string dst, string ext, BackgroundWorker worker)
@@ -56,7 +57,8 @@ namespace Wave_Remaker
             string[] files = Directory.GetFiles(src, "*.img");
             for (int i = 0; i < files.Length; i++)
             {
-                SaveByExtension(ReadImg(File.ReadAllBytes(files[i])), dst + "\\" + Path.GetFileNameWithoutExtension(files[i]) + ext);
+                using (Bitmap picture = ReadImg(File.ReadAllBytes(files[i])))
+                    SaveByExtension(picture, dst + "\\" + Path.GetFileNameWithoutExtension(files[i]) + ext);
                 worker.ReportProgress((i + 1) * 100 / files.Length);
             }
         }

@@ -27,11 +27,13 @@ namespace Wave_Remaker
 
         private void PLAY_Load(object sender, EventArgs e)
         {
-            FolderBrowserDialog fbd = new FolderBrowserDialog();
-            fbd.ShowNewFolderButton = false;
-            if (fbd.ShowDialog() != DialogResult.OK) { Close(); return; }
-            files = Array.FindAll(Directory.GetFiles(fbd.SelectedPath), f =>
-                Array.IndexOf(new[] { ".bmp", ".png", ".jpg", ".gif", ".img" }, Path.GetExtension(f).ToLower()) >= 0);
+            using (FolderBrowserDialog fbd = new FolderBrowserDialog())
+            {
+                fbd.ShowNewFolderButton = false;
+                if (fbd.ShowDialog() != DialogResult.OK) { Close(); return; }
+                files = Array.FindAll(Directory.GetFiles(fbd.SelectedPath), f =>
+                    Array.IndexOf(new[] { ".bmp", ".png", ".jpg", ".gif", ".img" }, Path.GetExtension(f).ToLower()) >= 0);
+            }
             Array.Sort(files, StringComparer.OrdinalIgnoreCase);
             timer1_Tick(null, null);
             timer1.Start();

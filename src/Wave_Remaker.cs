@@ -195,6 +195,7 @@ namespace Wave_Remaker
 
 						temp=new Bitmap(pictureBox1.Image);
 						temp.Save(Path.GetFullPath(dir_png), System.Drawing.Imaging.ImageFormat.Png);
+						temp.Dispose();
 					}
 				}
 			}		   
@@ -228,6 +229,7 @@ namespace Wave_Remaker
 
 				Bitmap	temp=new Bitmap(pictureBox1.Image);
 				temp.Save(Path.GetFullPath(dir_png), System.Drawing.Imaging.ImageFormat.Png);
+				temp.Dispose();
 			}
 		}
 
@@ -418,10 +420,10 @@ namespace Wave_Remaker
 			finfo=new FileInfo(odlg.FileName);
 			WorkPath=finfo.DirectoryName;
 
-			reader=new StreamReader(File.OpenRead(name));
+			reader=new StringReader(File.ReadAllText(name));
 			line=reader.ReadLine();
 	
-			ratee=(sbyte)line[0];
+			ratee=(sbyte)(line!=null && line.Length>1 ? line[0] : 0);
 
 			if(ratee!='0')
 			{
@@ -458,6 +460,7 @@ namespace Wave_Remaker
 				}
 
 				line=reader.ReadLine();
+				if(line==null) goto exit;
 				strings=line.Split(separator);
 				for(l=0; l<dataGridView1.RowCount; l++) 
 				{
@@ -466,7 +469,7 @@ namespace Wave_Remaker
 					{
 						for(c=0; c<strings.Length-1; c++)
 						{
-							dataGridView1[len+(int)c, (int)l].Value=strings[c+1];
+							dataGridView1[len+(int)c, (int)l].Value=strings[c+1].Replace(@"\n", "\n");
 						}
 						line=reader.ReadLine();
 						if(line==null) break;
@@ -503,7 +506,7 @@ namespace Wave_Remaker
 							}
 							for(c2=0; c2<strings.Length-1; c2++)
 							{
-								dataGridView1[len+(int)c2, (int)l].Value=strings[c2+1];
+								dataGridView1[len+(int)c2, (int)l].Value=strings[c2+1].Replace(@"\n", "\n");
 							}
 							l=l+1;
 							line=reader.ReadLine();
@@ -555,10 +558,10 @@ namespace Wave_Remaker
 			finfo=new FileInfo(odlg.FileName);
 			WorkPath=finfo.DirectoryName;
 
-			reader=new StreamReader(File.OpenRead(name));
+			reader=new StringReader(File.ReadAllText(name));
 			line=reader.ReadLine();
 	
-			ratee=(sbyte)line[0];
+			ratee=(sbyte)(line!=null && line.Length>1 ? line[0] : 0);
 			if(ratee!='0')
 			{
 				MessageBox.Show("Doesn't seem to be a language File\nFirst line must be IDs and first ID must be '0'", "ERROR", 
@@ -598,6 +601,7 @@ namespace Wave_Remaker
 					}
 
 					line=reader.ReadLine();
+					if(line==null) goto exit;
 					strings=line.Split(separator);
 
 					for(l=0; l<dataGridView1.RowCount; l++) 
@@ -605,7 +609,7 @@ namespace Wave_Remaker
 						rows_name=dataGridView1.Rows[(int)l].Cells[0].Value as string;
 						if(String.Compare(strings[0], rows_name)==0)
 						{
-							dataGridView1[len, (int)l].Value=strings[1];
+							dataGridView1[len, (int)l].Value=strings[1].Replace(@"\n", "\n");
 							line=reader.ReadLine();
 							if(line==null) break;
 							strings=line.Split(separator);
@@ -636,7 +640,7 @@ namespace Wave_Remaker
 								{
 									dataGridView1[(int)line_curr, (int)l].Value=@"--";
 								}
-								dataGridView1[len, (int)l].Value=strings[1];
+								dataGridView1[len, (int)l].Value=strings[1].Replace(@"\n", "\n");
 
 								l=l+1;
 								line=reader.ReadLine();
@@ -704,10 +708,10 @@ namespace Wave_Remaker
 				this.dataGridView1.Rows.RemoveAt(0);
 			}
 
-			reader=new StreamReader(File.OpenRead(name));
+			reader=new StringReader(File.ReadAllText(name));
 			line=reader.ReadLine();
 	
-			ratee=(sbyte)line[0];
+			ratee=(sbyte)(line!=null && line.Length>1 ? line[0] : 0);
 			if(ratee!='0')
 			{
 				MessageBox.Show("Doesn't seem to be a language File\nFirst line must be IDs and first ID must be '0'", "ERROR", 
@@ -732,7 +736,7 @@ namespace Wave_Remaker
 					dataGridView1.Rows[dataGridView1.RowCount-1].HeaderCell.Value=Convert.ToString(dataGridView1.RowCount-1);
 					for(c=0; c<strings.Length; c++)
 					{
-						dataGridView1[(int)c, (int)l].Value=strings[c];
+						dataGridView1[(int)c, (int)l].Value=strings[c].Replace(@"\n", "\n");
 					}
 				}
 			}

@@ -656,7 +656,7 @@ namespace Wave_Remaker
             Environment.CurrentDirectory = this.AppPath;
             info = new FileInfo(dialog.FileName);
             this.WorkPath = info.DirectoryName;
-            reader = new StreamReader(File.OpenRead(filename));
+            reader = new StringReader(File.ReadAllText(filename));
             reader.ReadLine();
             strValue = reader.ReadLine();
             reader.ReadLine();
@@ -674,7 +674,7 @@ namespace Wave_Remaker
                 reader.Close();
                 return;
             }
-            for (i = 0; i < capacity; i++)
+            for (i = 0; i < capacity && i < this.dataGridView1.Rows.Count; i++)
             {
                 this.dataGridView1.Rows[i].Cells[currentCellIndex].Value = splittedStr[(i << 1) + 1];
             }
