@@ -941,6 +941,8 @@ namespace Wave_Remaker
             string deletenode=null;
             TreeNodeMouseClickEventArgs i;
             TreeNodeMouseClickEventArgs j = null;
+            if (treeView.SelectedNode == null)
+                return;
             if (e.KeyCode == Keys.Delete)
             {
                 if (DialogResult.No == MessageBox.Show("Delete?", "Delete",

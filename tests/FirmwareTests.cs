@@ -121,6 +121,7 @@ namespace Wave_Remaker.Tests
 
             Ui.Click(form, "closeDumpToolStripMenuItem");
             Assert.Empty(tree.Nodes);
+            Ui.Call(form, "treeView6_KeyUp", tree, new KeyEventArgs(Keys.Down));
         }
 
         [Fact]
