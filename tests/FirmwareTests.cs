@@ -122,6 +122,8 @@ namespace Wave_Remaker.Tests
             Ui.Click(form, "closeDumpToolStripMenuItem");
             Assert.Empty(tree.Nodes);
             Ui.Call(form, "treeView6_KeyUp", tree, new KeyEventArgs(Keys.Down));
+            Ui.Click(form, "saveChangesToolStripMenuItem");
+            Assert.False(File.Exists(dump + "/b.xml"));
         }
 
         [Fact]
@@ -142,6 +144,8 @@ namespace Wave_Remaker.Tests
         public void SavedFilesDumpAgainToTheSameTree()
         {
             Form1 form = Ui.NewForm();
+            foreach (string nothingOpen in new[] { "saveFileToolStripMenuItem", "saveAsORGToolStripMenuItem", "sToolStripMenuItem", "saveAsNonCompressedrc1ToolStripMenuItem" })
+                Ui.Click(form, nothingOpen);
             foreach (string[] save in new[] {
                 new[] { "fs.ffs", "S8500", "saveFileToolStripMenuItem", "saved.ffs" },
                 new[] { "fs.ffs", "S8500", "saveAsORGToolStripMenuItem", "saved.org" },

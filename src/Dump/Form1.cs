@@ -411,6 +411,9 @@ namespace Wave_Remaker
             string SaveFilePath = null;
             FileInfo info_fw_save;
 
+            if (treeView6.GetNodeCount(true) == 0)
+                return;
+
             oDialog = new SaveFileDialog();
             oDialog.InitialDirectory = SavePath;
 
@@ -482,6 +485,7 @@ namespace Wave_Remaker
             treeView6.Nodes.Clear();
             treeView6.EndUpdate();
             richTextBox1.Clear();
+            richTextBox1.Tag = null;
 
             richTextBox1.Visible = true;
             pictureBox1.Visible = false;

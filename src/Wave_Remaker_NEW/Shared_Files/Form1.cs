@@ -72,6 +72,10 @@ namespace Wave_Remaker
             FileInfo info;
             string text1 = null;
 
+            if (this.treeView6.GetNodeCount(true) == 0)
+            {
+                return;
+            }
             info = null;
             dialog = new SaveFileDialog();
             dialog.InitialDirectory = this.SavePath;
@@ -417,7 +421,7 @@ namespace Wave_Remaker
                 }
                 Module1.op(this.dataGridView1);
             }
-            else if (this.richTextBox1.Visible == is_visible)
+            else if (this.richTextBox1.Visible == is_visible && this.richTextBox1.Tag != null)
             {
                 if (DialogResult.OK != MessageBox.Show("Are you sure?", "Save changes",
                                             MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2))
@@ -438,6 +442,10 @@ namespace Wave_Remaker
             FileInfo info;
             string text1 = null;
 
+            if (this.treeView6.GetNodeCount(true) == 0)
+            {
+                return;
+            }
             info = null;
             dialog = new SaveFileDialog();
             dialog.InitialDirectory = this.SavePath;
@@ -687,6 +695,10 @@ namespace Wave_Remaker
             FileInfo info;
             string text1 = null;
 
+            if (this.treeView6.GetNodeCount(true) == 0)
+            {
+                return;
+            }
             info = null;
             dialog = new SaveFileDialog();
             dialog.InitialDirectory = this.SavePath;
