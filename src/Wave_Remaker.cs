@@ -189,7 +189,7 @@ namespace Wave_Remaker
 						pictureBox1.Visible=false;
 					}
 
-					if(pictureBox1.Visible==do_)
+					if(pictureBox1.Visible==do_ && pictureBox1.Image!=null)
 					{
 						dir_png=path+@"\"+treeView7.Nodes[0].Text+@"\"+tn.Text+".png";
 
@@ -207,7 +207,7 @@ namespace Wave_Remaker
 			string	path=null;
 			FolderBrowserDialog	folder=null;
 
-			if(pictureBox1.Visible==do_)
+			if(pictureBox1.Visible==do_ && pictureBox1.Image!=null)
 			{
 				folder=new FolderBrowserDialog();
 				folder.ShowNewFolderButton=true;

@@ -17,8 +17,8 @@ namespace Wave_Remaker.Tests
         {
             MemoryStream ms = new MemoryStream();
             BinaryWriter bw = new BinaryWriter(ms);
-            uint[][] items = { new uint[] { 5, 2, 2, 16, 2 }, new uint[] { 7, 2, 2, 32, 2 }, new uint[] { 9, 3, 2, 32, 3 } };
-            byte[][] data = { raw16, raw32, png };
+            uint[][] items = { new uint[] { 5, 2, 2, 16, 2 }, new uint[] { 7, 2, 2, 32, 2 }, new uint[] { 9, 3, 2, 32, 3 }, new uint[] { 11, 2, 2, 32, 5 } };
+            byte[][] data = { raw16, raw32, png, raw16 };
             int offset = 4 + count * 28;
             bw.Write(count);
             for (int i = 0; i < count; i++)
@@ -31,9 +31,9 @@ namespace Wave_Remaker.Tests
             return ms.ToArray();
         }
 
-        static TreeView Open(Form1 form)
+        static TreeView Open(Form1 form, int count = 3)
         {
-            TreeView firmware = Ui.Dump(form, "pack.rbm", Rbm());
+            TreeView firmware = Ui.Dump(form, "pack.rbm", Rbm(count));
             Ui.ClickNode(form, "treeView6", Ui.Find(firmware, "pack.rbm"));
             return Ui.Get<TreeView>(form, "treeView7");
         }
@@ -80,7 +80,9 @@ namespace Wave_Remaker.Tests
         public void ExtractAsPngWritesTheShownPictures()
         {
             Form1 form = Ui.NewForm();
-            TreeView items = Open(form);
+            TreeView items = Open(form, 4);
+            Show(form, items, 3);
+            Ui.Click(form, "extractAsPNGToolStripMenuItem");
             Show(form, items, 2);
             Directory.CreateDirectory(Ui.Dir + "/one");
             Ui.Click(form, "extractAsPNGToolStripMenuItem", Ui.Dir + "/one");
