@@ -97,6 +97,9 @@ namespace Wave_Remaker.Tests
             Assert.Equal(new Size(3, 2), Load(Ui.Dir + "/out.jpg").Size);
             Ui.Click(form, "saveChangesToolStripMenuItem", Ui.Dir + "/out.gif", "OK");
             Assert.False(File.Exists(Ui.Dir + "/out.gif"));
+            Directory.CreateDirectory(Ui.Dir + "/none");
+            Ui.Click(form, "button2", Ui.Write("none/junk.bin", new byte[] { 1, 2, 3 }));
+            Ui.Click(form, "saveChangesToolStripMenuItem");
         }
 
         [Fact]

@@ -430,7 +430,7 @@ namespace Wave_Remaker
                 }
                 this.richTextBox1.SaveFile((string) this.richTextBox1.Tag, RichTextBoxStreamType.PlainText);
             }
-            if (this.pictureBox1.Visible == is_visible)
+            if (this.pictureBox1.Visible == is_visible && this.pictureBox1.Image != null)
             {
                 this.SavePicture(this.pictureBox1);
             }
