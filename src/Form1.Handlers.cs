@@ -419,7 +419,7 @@ namespace Wave_Remaker
                 {
                     return;
                 }
-                Module1.op(this.dataGridView1);
+                Module1.SaveRSR(this.dataGridView1);
             }
             else if (this.richTextBox1.Visible == is_visible && this.richTextBox1.Tag != null)
             {

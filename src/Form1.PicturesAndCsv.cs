@@ -293,7 +293,7 @@ namespace Wave_Remaker
 			int index=treeView7.SelectedNode.Index;
 
 			path_bin=path+@"\"+treeView7.SelectedNode.Text+".bin";
-			Module1.pj(name, path_bin, PathRBM); 
+			Module1.ReplacePicture(name, path_bin, PathRBM); 
 			Module1.openRBM(PathRBM, treeView7, contextMenuStrip5);
 			treeView7.SelectedNode=treeView7.Nodes[0].Nodes[index];
 			toolStripStatusLabel1.Text="Completed...";

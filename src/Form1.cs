@@ -568,19 +568,19 @@ namespace Wave_Remaker
             worker.ReportProgress(0, "Save running...");
             if (arg.saveapp == true)
             {
-                Module1.mq(arg.SaveFileName, arg.TopNode, worker);
+                Module1.SaveApp(arg.SaveFileName, arg.TopNode, worker);
             }
             else if (arg.saveorg == true)
             {
-                Module1.nv(arg.SaveFileName, arg.TopNode, worker);
+                Module1.SaveOrg(arg.SaveFileName, arg.TopNode, worker);
             }
             else if (arg.savenoncomprcsc == true)
             {
-                Module1.oe(arg.SaveFileName, arg.TopNode, worker);
+                Module1.SaveNonComprCsc(arg.SaveFileName, arg.TopNode, worker);
             }
             else if (arg.savenoncomprrc1 == true)
             {
-                Module1.of(arg.SaveFileName, arg.TopNode, worker);
+                Module1.SaveNonComprRC1(arg.SaveFileName, arg.TopNode, worker);
             }
         }
 
@@ -620,13 +620,13 @@ namespace Wave_Remaker
 
             if (arg.br.ReadInt32() == 0)
             {
-                Module1.oj(arg.br, arg.path, worker);
+                Module1.Disassembly_RC2(arg.br, arg.path, worker);
             }
             else  {
                 arg.br.BaseStream.Seek(0, SeekOrigin.Begin);
                 data = arg.br.ReadBytes((Int32)arg.br.BaseStream.Length);
 
-                newdata = Module1.md(data, 0, Module1.mv(arg.br));
+                newdata = Module1.Decompress(data, 0, Module1.PayloadLength(arg.br));
 
                 fileoutput = arg.path + "\\" + "temp.rc2";
 
@@ -637,7 +637,7 @@ namespace Wave_Remaker
                 file = File.OpenRead(fileoutput);
                 newbr = new BinaryReader(file);
               
-                    Module1.oj(newbr, arg.path, worker);
+                    Module1.Disassembly_RC2(newbr, arg.path, worker);
                     File.Delete(fileoutput);
             }
             worker.ReportProgress(0);
@@ -670,17 +670,17 @@ namespace Wave_Remaker
                 worker.ReportProgress(0, "Decrypt running...");
                 if (arg.wave3)
                 {
-                    Module1.mg(arg.path, arg.SaveFileName,96, 1024);
+                    Module1.Decrypt(arg.path, arg.SaveFileName,96, 1024);
                 }
                 else {
-                    Module1.mg(arg.path, arg.SaveFileName, 0, Module1.mv(arg.path));
+                    Module1.Decrypt(arg.path, arg.SaveFileName, 0, Module1.PayloadLength(arg.path));
                 }
             }
 
             else if (arg.imgCompress == true)
             {
                 worker.ReportProgress(0, "Img convert running...");
-                Module1.pc(arg.path, arg.SaveFileName, worker);
+                Module1.PictureToIMG(arg.path, arg.SaveFileName, worker);
             }
 
             else if (arg.encrypt == true)
@@ -688,21 +688,21 @@ namespace Wave_Remaker
                 worker.ReportProgress(0, "Encrypt running...");
                 if (arg.wave3)
                 {
-                    Module1.mh(arg.path, arg.SaveFileName, 96, 1024);
+                    Module1.Encrypt(arg.path, arg.SaveFileName, 96, 1024);
                 }
                 else {
-                    Module1.mh(arg.path, arg.SaveFileName, 0, Module1.mv(arg.path));
+                    Module1.Encrypt(arg.path, arg.SaveFileName, 0, Module1.PayloadLength(arg.path));
                 }
             }
             else if (arg.decrypt_decompress == true)
             {
                 worker.ReportProgress(0, "Decrypt and Decompress running...");
-                Module1.nm(arg.path, arg.SaveFileName, worker);
+                Module1.DecryptDecompress(arg.path, arg.SaveFileName, worker);
             }
             else if (arg.decompress == true)
             {
                 worker.ReportProgress(0, "Decompress running...");
-                Module1.nn(arg.path, arg.SaveFileName, worker);
+                Module1.DecompressFile(arg.path, arg.SaveFileName, worker);
             }
             else if (arg.sign == true)
             {
@@ -712,23 +712,23 @@ namespace Wave_Remaker
             else if (arg.save_images == true)
             {
                 worker.ReportProgress(0, "Save image running...");
-                Module1.ox(arg.path, arg.SaveFileName, worker);
+                Module1.IMGToPicture(arg.path, arg.SaveFileName, worker);
 
             }
             else if (arg.decode_folder == true)
             {
                 worker.ReportProgress(0, "Decode folder running...");
-                Module1.oy(arg.path, arg.SaveFileName,arg.ext , worker);
+                Module1.DecodeFolder(arg.path, arg.SaveFileName,arg.ext , worker);
             }
             else if (arg.encode_folder == true)
             {
                 worker.ReportProgress(0, "Encode folder running...");
-                Module1.pf(arg.path, arg.SaveFileName,arg.ext, worker);
+                Module1.EncodeFolder(arg.path, arg.SaveFileName,arg.ext, worker);
             }
             else if (arg.imgConvert == true)
             {
                 worker.ReportProgress(0, "Encode image running...");
-                Module1.pj(arg.path, arg.SaveFileName, arg.ext);
+                Module1.ReplacePicture(arg.path, arg.SaveFileName, arg.ext);
             }
         }
         
@@ -892,7 +892,7 @@ namespace Wave_Remaker
                     dataGridView1.Visible = true;
                     path = ((String)e.Node.Tag);
                     dataGridView1.ContextMenuStrip = contextMenuStrip4;
-                    Module1.oo(path, dataGridView1);
+                    Module1.OpenRSR(path, dataGridView1);
                 }
                 else if (ext == ".rbm" && donor == false)
                 {
@@ -912,7 +912,7 @@ namespace Wave_Remaker
 
                     pathimg = ((String)e.Node.Tag);
 
-                    Module1.ow(File.ReadAllBytes(pathimg), pictureBox1);
+                    Module1.DrawIMG(File.ReadAllBytes(pathimg), pictureBox1);
                 }
                 else if (ext == ".qmg")
                 {

@@ -36,23 +36,23 @@ namespace Wave_Remaker
             return pb.Image != null;
         }
 
-        public static void ow(byte[] data, PictureBox pb)
+        public static void DrawIMG(byte[] data, PictureBox pb)
         {
             pb.Image = ReadImg(data);
         }
 
-        public static void pc(string src, string dst, BackgroundWorker worker)
+        public static void PictureToIMG(string src, string dst, BackgroundWorker worker)
         {
             WriteImg(src, dst);
         }
 
-        public static void ox(string src, string dst, BackgroundWorker worker)
+        public static void IMGToPicture(string src, string dst, BackgroundWorker worker)
         {
             using (Bitmap picture = ReadImg(File.ReadAllBytes(src)))
                 SaveByExtension(picture, dst);
         }
 
-        public static void oy(string src, string dst, string ext, BackgroundWorker worker)
+        public static void DecodeFolder(string src, string dst, string ext, BackgroundWorker worker)
         {
             string[] files = Directory.GetFiles(src, "*.img");
             for (int i = 0; i < files.Length; i++)
@@ -63,7 +63,7 @@ namespace Wave_Remaker
             }
         }
 
-        public static void pf(string src, string dst, string ext, BackgroundWorker worker)
+        public static void EncodeFolder(string src, string dst, string ext, BackgroundWorker worker)
         {
             string[] files = Directory.GetFiles(src, "*" + ext);
             for (int i = 0; i < files.Length; i++)
@@ -103,7 +103,7 @@ namespace Wave_Remaker
             root.Expand();
         }
 
-        public static void pj(string picture, string binPath, string rbmPath)
+        public static void ReplacePicture(string picture, string binPath, string rbmPath)
         {
             string[] f = BinFields(binPath);
             int width = int.Parse(f[4]);

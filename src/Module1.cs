@@ -59,12 +59,12 @@ namespace Wave_Remaker
             return model == "S8600" || model.StartsWith("S7230") || model.StartsWith("S5750");
         }
 
-        public static int mv(string path)
+        public static int PayloadLength(string path)
         {
             return (int)new FileInfo(path).Length - TrailerSize;
         }
 
-        public static int mv(BinaryReader br)
+        public static int PayloadLength(BinaryReader br)
         {
             return (int)br.BaseStream.Length - TrailerSize;
         }
@@ -96,20 +96,21 @@ namespace Wave_Remaker
             else Crypt(file, 0, file.Length - TrailerSize);
         }
 
-        public static void mg(string src, string dst, int start, int length)
+        public static void Decrypt(string src, string dst, int start, int length)
         {
             byte[] data = File.ReadAllBytes(src);
             Crypt(data, start, length);
             File.WriteAllBytes(dst, data);
         }
 
-        public static void mh(string src, string dst, int start, int length)
+        // counter mode: the same XOR encrypts and decrypts
+        public static void Encrypt(string src, string dst, int start, int length)
         {
-            mg(src, dst, start, length);
+            Decrypt(src, dst, start, length);
         }
 
         // a compressed payload is uint32 inflated length + raw Deflate; what follows it is kept
-        public static byte[] md(byte[] data, int offset, int length)
+        public static byte[] Decompress(byte[] data, int offset, int length)
         {
             byte[] plain = Inflate(data, offset + 4, length - 4);
             byte[] result = new byte[plain.Length + data.Length - offset - length];
@@ -120,17 +121,17 @@ namespace Wave_Remaker
 
         static byte[] Decompress(byte[] file)
         {
-            return BitConverter.ToUInt32(file, 0) == 0 ? file : md(file, 0, file.Length - TrailerSize);
+            return BitConverter.ToUInt32(file, 0) == 0 ? file : Decompress(file, 0, file.Length - TrailerSize);
         }
 
-        public static void nm(string src, string dst, BackgroundWorker worker)
+        public static void DecryptDecompress(string src, string dst, BackgroundWorker worker)
         {
             byte[] data = File.ReadAllBytes(src);
             Crypt(data, IsWave3(ReadTail(data)));
             File.WriteAllBytes(dst, Decompress(data));
         }
 
-        public static void nn(string src, string dst, BackgroundWorker worker)
+        public static void DecompressFile(string src, string dst, BackgroundWorker worker)
         {
             File.WriteAllBytes(dst, Decompress(File.ReadAllBytes(src)));
         }
@@ -246,22 +247,22 @@ namespace Wave_Remaker
             ModRC2Checksum(file);
         }
 
-        public static void mq(string file, TreeNode top, BackgroundWorker worker)
+        public static void SaveApp(string file, TreeNode top, BackgroundWorker worker)
         {
             SaveFile(file, top, Path.GetExtension(file).TrimStart('.'), worker);
         }
 
-        public static void nv(string file, TreeNode top, BackgroundWorker worker)
+        public static void SaveOrg(string file, TreeNode top, BackgroundWorker worker)
         {
             File.WriteAllBytes(file, BuildTable((string)top.Tag, worker));
         }
 
-        public static void oe(string file, TreeNode top, BackgroundWorker worker)
+        public static void SaveNonComprCsc(string file, TreeNode top, BackgroundWorker worker)
         {
             SaveFile(file, top, "csc", worker);
         }
 
-        public static void of(string file, TreeNode top, BackgroundWorker worker)
+        public static void SaveNonComprRC1(string file, TreeNode top, BackgroundWorker worker)
         {
             SaveFile(file, top, "rc1", worker);
         }
@@ -334,7 +335,7 @@ namespace Wave_Remaker
             return images;
         }
 
-        public static void oj(BinaryReader br, string folder, BackgroundWorker worker)
+        public static void Disassembly_RC2(BinaryReader br, string folder, BackgroundWorker worker)
         {
             br.BaseStream.Seek(4, SeekOrigin.Begin);
             int count = br.ReadInt32();
@@ -387,7 +388,7 @@ namespace Wave_Remaker
 
         public static int get_RC2Size(string file)
         {
-            int payload = mv(file);
+            int payload = PayloadLength(file);
             return (payload + 4095) / 4096 * 4096 + TrailerSize;
         }
 
@@ -411,7 +412,7 @@ namespace Wave_Remaker
             return Encoding.UTF8.GetString(br.ReadBytes(br.ReadUInt16()));
         }
 
-        public static void oo(string path, DataGridView grid)
+        public static void OpenRSR(string path, DataGridView grid)
         {
             using (BinaryReader br = new BinaryReader(File.OpenRead(path)))
             {
@@ -432,7 +433,7 @@ namespace Wave_Remaker
             }
         }
 
-        public static void op(DataGridView grid)
+        public static void SaveRSR(DataGridView grid)
         {
             using (BinaryWriter bw = new BinaryWriter(File.Create((string)grid.Columns[0].Tag)))
             {

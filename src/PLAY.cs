@@ -45,7 +45,7 @@ namespace Wave_Remaker
             string file = files[index++ % files.Length];
             try
             {
-                if (Path.GetExtension(file).ToLower() == ".img") Module1.ow(File.ReadAllBytes(file), pictureBox1);
+                if (Path.GetExtension(file).ToLower() == ".img") Module1.DrawIMG(File.ReadAllBytes(file), pictureBox1);
                 else pictureBox1.Load(file);
             }
             catch (Exception)

@@ -16,7 +16,7 @@ namespace Wave_Remaker.Tests
         {
             string ext = Path.GetExtension(name).TrimStart('.');
             string path = Ui.Write(name, Ui.Concat(payload, Ui.Trailer(model, ext)));
-            if (model == "S8600") Module1.mh(path, path, 96, 1024); else Module1.mh(path, path, 0, payload.Length);
+            if (model == "S8600") Module1.Encrypt(path, path, 96, 1024); else Module1.Encrypt(path, path, 0, payload.Length);
             return path;
         }
 

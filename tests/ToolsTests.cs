@@ -58,7 +58,7 @@ namespace Wave_Remaker.Tests
             {
                 byte[] packed = Ui.Compress(payload), trailer = Ui.Trailer(model, "ffs");
                 string file = Ui.Write(model + ".ffs", Ui.Concat(packed, trailer));
-                if (model == "S8600") Module1.mh(file, file, 96, 1024); else Module1.mh(file, file, 0, packed.Length);
+                if (model == "S8600") Module1.Encrypt(file, file, 96, 1024); else Module1.Encrypt(file, file, 0, packed.Length);
                 Ui.Click(form, "button4", file, Ui.Dir + "/" + model + ".out");
                 Assert.Equal(Ui.Concat(payload, trailer), File.ReadAllBytes(Ui.Dir + "/" + model + ".out"));
             }
