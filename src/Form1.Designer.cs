@@ -44,7 +44,7 @@ namespace Wave_Remaker
         {
             this.components = new Container();
             this.statusStrip1 = new StatusStrip();
-            this.toolStripProgressBar1 = new ToolStripStatusLabel();
+            this.toolStripStatusLabel2 = new ToolStripStatusLabel();
             this.toolStripStatusLabel1 = new ToolStripStatusLabel();
             this.toolStripProgressBar2 = new ToolStripProgressBar();
             this.tabControl1 = new TabControl();
@@ -96,7 +96,7 @@ namespace Wave_Remaker
             this.openDumpToolStripMenuItem = new ToolStripMenuItem();
             this.closeDumpToolStripMenuItem = new ToolStripMenuItem();
             this.saveFileToolStripMenuItem = new ToolStripMenuItem();
-            this.sToolStripMenuItem = new ToolStripMenuItem();
+            this.saveCscToolStripMenuItem = new ToolStripMenuItem();
             this.saveAsNonCompressedrc1ToolStripMenuItem = new ToolStripMenuItem();
             this.toolStripTextBox1 = new ToolStripTextBox();
             this.splitContainer9 = new SplitContainer();
@@ -271,7 +271,7 @@ namespace Wave_Remaker
             this.replacePictureToolStripMenuItem.Click += new EventHandler(this.replacePictureToolStripMenuItem_Click);
             // statusStrip1
             this.statusStrip1.Items.AddRange(new ToolStripItem[] {
-            this.toolStripProgressBar1,
+            this.toolStripStatusLabel2,
             this.toolStripStatusLabel1,
             this.toolStripProgressBar2});
             this.toolStripStatusLabel1.Spring = true;
@@ -314,7 +314,7 @@ namespace Wave_Remaker
             this.openDumpToolStripMenuItem,
             this.closeDumpToolStripMenuItem,
             this.saveFileToolStripMenuItem,
-            this.sToolStripMenuItem,
+            this.saveCscToolStripMenuItem,
             this.saveAsNonCompressedrc1ToolStripMenuItem});
             this.fileToolStripMenuItem.Text = "File";
             this.dumpFileToolStripMenuItem.Text = "Dump file";
@@ -325,8 +325,8 @@ namespace Wave_Remaker
             this.closeDumpToolStripMenuItem.Click += new EventHandler(this.closeDumpToolStripMenuItem_Click);
             this.saveFileToolStripMenuItem.Text = "Save file (.app .ffs .pfs)";
             this.saveFileToolStripMenuItem.Click += new EventHandler(this.saveFileToolStripMenuItem_Click);
-            this.sToolStripMenuItem.Text = "Save .csc";
-            this.sToolStripMenuItem.Click += new EventHandler(this.sToolStripMenuItem_Click);
+            this.saveCscToolStripMenuItem.Text = "Save .csc";
+            this.saveCscToolStripMenuItem.Click += new EventHandler(this.saveCscToolStripMenuItem_Click);
             this.saveAsNonCompressedrc1ToolStripMenuItem.Text = "Save as non compressed .rc1";
             this.saveAsNonCompressedrc1ToolStripMenuItem.Click += new EventHandler(this.saveAsNonCompressedrc1ToolStripMenuItem_Click);
             // splitContainer9
@@ -615,7 +615,7 @@ namespace Wave_Remaker
         private System.Windows.Forms.StatusStrip statusStrip1;
         private System.Windows.Forms.TabControl tabControl1;
         private System.ComponentModel.BackgroundWorker backgroundWorker1;
-        private System.Windows.Forms.ToolStripStatusLabel toolStripProgressBar1;
+        private System.Windows.Forms.ToolStripStatusLabel toolStripStatusLabel2;
         private System.Windows.Forms.ToolStripStatusLabel toolStripStatusLabel1;
         private System.Windows.Forms.ToolStripProgressBar toolStripProgressBar2;
         private System.Windows.Forms.ImageList imageList1;
@@ -686,7 +686,7 @@ namespace Wave_Remaker
         private System.Windows.Forms.Button button10;
         private System.Windows.Forms.Button button1;
         private System.Windows.Forms.GroupBox groupBox6;
-        private System.Windows.Forms.ToolStripMenuItem sToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem saveCscToolStripMenuItem;
         private System.Windows.Forms.Button button15;
         private System.Windows.Forms.Button button4;
         private System.Windows.Forms.ToolStripMenuItem deleteItIDSToolStripMenuItem;

@@ -436,7 +436,7 @@ namespace Wave_Remaker
             }
         }
 
-        private void sToolStripMenuItem_Click(object sender, EventArgs e)
+        private void saveCscToolStripMenuItem_Click(object sender, EventArgs e)
         {
             SaveFileDialog dialog = null;
             FileInfo info;

@@ -144,12 +144,12 @@ namespace Wave_Remaker.Tests
         public void SavedFilesDumpAgainToTheSameTree()
         {
             Form1 form = Ui.NewForm();
-            foreach (string nothingOpen in new[] { "saveFileToolStripMenuItem", "saveAsORGToolStripMenuItem", "sToolStripMenuItem", "saveAsNonCompressedrc1ToolStripMenuItem" })
+            foreach (string nothingOpen in new[] { "saveFileToolStripMenuItem", "saveAsORGToolStripMenuItem", "saveCscToolStripMenuItem", "saveAsNonCompressedrc1ToolStripMenuItem" })
                 Ui.Click(form, nothingOpen);
             foreach (string[] save in new[] {
                 new[] { "fs.ffs", "S8500", "saveFileToolStripMenuItem", "saved.ffs" },
                 new[] { "fs.ffs", "S8500", "saveAsORGToolStripMenuItem", "saved.org" },
-                new[] { "w3.csc", "S8600", "sToolStripMenuItem", "saved.csc" },
+                new[] { "w3.csc", "S8600", "saveCscToolStripMenuItem", "saved.csc" },
                 new[] { "res.rc1", "S8500", "saveAsNonCompressedrc1ToolStripMenuItem", "saved.rc1" } })
             {
                 Ui.Click(form, "dumpFileToolStripMenuItem", Firmware(save[0], save[1], table));
