@@ -47,7 +47,7 @@ namespace Wave_Remaker
             dialog4 = null;
             dialog3 = new OpenFileDialog();
             dialog3.InitialDirectory = this.WorkPath;
-            if ((dialog3.ShowDialog() == DialogResult.OK) == false)
+            if (dialog3.ShowDialog() != DialogResult.OK)
             {
                 Environment.CurrentDirectory = this.AppPath;
                 return;
@@ -56,7 +56,7 @@ namespace Wave_Remaker
             Environment.CurrentDirectory = this.AppPath;
             dialog4 = new SaveFileDialog();
             dialog4.InitialDirectory = this.SavePath;
-            if ((dialog4.ShowDialog() == DialogResult.OK) == false)
+            if (dialog4.ShowDialog() != DialogResult.OK)
             {
                 Environment.CurrentDirectory = this.AppPath;
                 return;
@@ -70,7 +70,7 @@ namespace Wave_Remaker
         {
             SaveFileDialog dialog = null;
             FileInfo info;
-            string text1 = null;
+            string fileName = null;
 
             if (this.treeView6.GetNodeCount(true) == 0)
             {
@@ -80,15 +80,15 @@ namespace Wave_Remaker
             dialog = new SaveFileDialog();
             dialog.InitialDirectory = this.SavePath;
             dialog.Title = "Save .org files";
-            if ((dialog.ShowDialog() == DialogResult.OK) == false)
+            if (dialog.ShowDialog() != DialogResult.OK)
             {
                 return;
             }
             Environment.CurrentDirectory = this.AppPath;
-            text1 = dialog.FileName;
+            fileName = dialog.FileName;
             info = new FileInfo(dialog.FileName);
             this.SavePath = info.DirectoryName;
-            this.StartSaveOrg(text1, this.treeView6);
+            this.StartSaveOrg(fileName, this.treeView6);
         }
 
         private void deleteToolStripMenuItem1_Click(object sender, EventArgs e)
@@ -119,7 +119,7 @@ namespace Wave_Remaker
             dialog4 = null;
             dialog3 = new OpenFileDialog();
             dialog3.InitialDirectory = this.WorkPath;
-            if ((dialog3.ShowDialog() == DialogResult.OK) == false)
+            if (dialog3.ShowDialog() != DialogResult.OK)
             {
                 Environment.CurrentDirectory = this.AppPath;
                 return;
@@ -129,7 +129,7 @@ namespace Wave_Remaker
             this.WorkPath = file.DirectoryName;
             dialog4 = new SaveFileDialog();
             dialog4.InitialDirectory = this.SavePath;
-            if ((dialog4.ShowDialog() == DialogResult.OK) == false)
+            if (dialog4.ShowDialog() != DialogResult.OK)
             {
                 Environment.CurrentDirectory = this.AppPath;
                 return;
@@ -150,7 +150,7 @@ namespace Wave_Remaker
             dialog4 = null;
             dialog3 = new OpenFileDialog();
             dialog3.InitialDirectory = this.WorkPath;
-            if ((dialog3.ShowDialog() == DialogResult.OK) == false)
+            if (dialog3.ShowDialog() != DialogResult.OK)
             {
                 Environment.CurrentDirectory = this.AppPath;
                 return;
@@ -160,7 +160,7 @@ namespace Wave_Remaker
             this.WorkPath = file.DirectoryName;
             dialog4 = new SaveFileDialog();
             dialog4.InitialDirectory = this.SavePath;
-            if ((dialog4.ShowDialog() == DialogResult.OK) == false)
+            if (dialog4.ShowDialog() != DialogResult.OK)
             {
                 Environment.CurrentDirectory = this.AppPath;
                 return;
@@ -179,7 +179,7 @@ namespace Wave_Remaker
 
             dialog3 = new OpenFileDialog();
             dialog3.InitialDirectory = this.WorkPath;
-            if ((dialog3.ShowDialog() == DialogResult.OK) == false)
+            if (dialog3.ShowDialog() != DialogResult.OK)
             {
                 Environment.CurrentDirectory = this.AppPath;
                 return;
@@ -193,16 +193,7 @@ namespace Wave_Remaker
 
         private void treeView6_DragDrop(object sender, DragEventArgs e)
         {
-            byte flag;
-            if (e.KeyState == 8)
-            {
-                flag = 1;
-            }
-            else
-            {
-                flag = 0;
-            }
-            DragDrop(e, treeView6, flag != 0, "");
+            DragDrop(e, treeView6, e.KeyState == 8, "");
         }
 
         private void treeView6_DragOver(object sender, DragEventArgs e)
@@ -212,29 +203,11 @@ namespace Wave_Remaker
             Point pt;
             if (e.Data.GetDataPresent(DataFormats.FileDrop))
             {
-                DragDropEffects effects;
-                if (e.Data.GetDataPresent(DataFormats.FileDrop))
-                {
-                    effects = DragDropEffects.Copy;
-                }
-                else
-                {
-                    effects = DragDropEffects.None;
-                }
-                e.Effect = effects;
+                e.Effect = DragDropEffects.Copy;
             }
             else if (e.Data.GetDataPresent(DataFormats.StringFormat))
             {
-                DragDropEffects effects2;
-                if (e.Data.GetDataPresent(DataFormats.StringFormat))
-                {
-                    effects2 = DragDropEffects.Copy;
-                }
-                else
-                {
-                    effects2 = DragDropEffects.None;
-                }
-                e.Effect = effects2;
+                e.Effect = DragDropEffects.Copy;
             }
 
             pt = new Point(e.X, e.Y);
@@ -252,16 +225,7 @@ namespace Wave_Remaker
 
         private void treeView7_DragDrop(object sender, DragEventArgs e)
         {
-            byte flag;
-            if (e.KeyState == 8)
-            {
-                flag = 1;
-            }
-            else
-            {
-                flag = 0;
-            }
-            this.DragDrop(e, this.treeView7, flag != 0, @"Donor\");
+            this.DragDrop(e, this.treeView7, e.KeyState == 8, @"Donor\");
         }
 
         private void treeView7_DragOver(object sender, DragEventArgs e)
@@ -269,16 +233,7 @@ namespace Wave_Remaker
 
             TreeNode nodeAt = null;
             this.treeView7.Focus();
-            DragDropEffects effects;
-            if (e.Data.GetDataPresent(DataFormats.FileDrop))
-            {
-                effects = DragDropEffects.Copy;
-            }
-            else
-            {
-                effects = DragDropEffects.None;
-            }
-            e.Effect = effects;
+            e.Effect = e.Data.GetDataPresent(DataFormats.FileDrop) ? DragDropEffects.Copy : DragDropEffects.None;
             Point pt = new Point(e.X, e.Y);
             pt = this.treeView7.PointToClient(pt);
             nodeAt = this.treeView7.GetNodeAt(pt);
@@ -292,9 +247,7 @@ namespace Wave_Remaker
         {
             DumpArgument argument;
             BackgroundWorker worker = null;
-            argument = null;
             worker = sender as BackgroundWorker;
-            argument = new DumpArgument();
             argument = e.Argument as DumpArgument;
             if (argument.dumpfs)
             {
@@ -382,25 +335,7 @@ namespace Wave_Remaker
 
         private void dataGridView1_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
         {
-            int num;
-            int num2;
-            if (e.RowIndex < 0)
-            {
-                num = 1;
-            }
-            else
-            {
-                num = 0;
-            }
-            if (e.ColumnIndex < 0)
-            {
-                num2 = 1;
-            }
-            else
-            {
-                num2 = 0;
-            }
-            if (((num) | (num2)) != 0)
+            if (e.RowIndex < 0 || e.ColumnIndex < 0)
             {
                 return;
             }
@@ -411,8 +346,7 @@ namespace Wave_Remaker
 
         private void saveChangesToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            const bool is_visible = true;
-            if (this.dataGridView1.Visible == is_visible)
+            if (this.dataGridView1.Visible)
             {
                 if (DialogResult.OK != MessageBox.Show("Are you sure?", "Save changes",
                                             MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2))
@@ -421,7 +355,7 @@ namespace Wave_Remaker
                 }
                 Module1.SaveRSR(this.dataGridView1);
             }
-            else if (this.richTextBox1.Visible == is_visible && this.richTextBox1.Tag != null)
+            else if (this.richTextBox1.Visible && this.richTextBox1.Tag != null)
             {
                 if (DialogResult.OK != MessageBox.Show("Are you sure?", "Save changes",
                                             MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2))
@@ -430,7 +364,7 @@ namespace Wave_Remaker
                 }
                 this.richTextBox1.SaveFile((string) this.richTextBox1.Tag, RichTextBoxStreamType.PlainText);
             }
-            if (this.pictureBox1.Visible == is_visible && this.pictureBox1.Image != null)
+            if (this.pictureBox1.Visible && this.pictureBox1.Image != null)
             {
                 this.SavePicture(this.pictureBox1);
             }
@@ -440,7 +374,7 @@ namespace Wave_Remaker
         {
             SaveFileDialog dialog = null;
             FileInfo info;
-            string text1 = null;
+            string fileName = null;
 
             if (this.treeView6.GetNodeCount(true) == 0)
             {
@@ -450,13 +384,13 @@ namespace Wave_Remaker
             dialog = new SaveFileDialog();
             dialog.InitialDirectory = this.SavePath;
             dialog.Title = "Save .csc files";
-            if ((dialog.ShowDialog() != DialogResult.OK) == false)
+            if (dialog.ShowDialog() == DialogResult.OK)
             {
                 Environment.CurrentDirectory = this.AppPath;
-                text1 = dialog.FileName;
+                fileName = dialog.FileName;
                 info = new FileInfo(dialog.FileName);
                 this.SavePath = info.DirectoryName;
-                this.StartSaveNonComprCsc(text1, this.treeView6);
+                this.StartSaveNonComprCsc(fileName, this.treeView6);
             }
         }
 
@@ -500,7 +434,7 @@ namespace Wave_Remaker
             dialog4 = null;
             dialog3 = new OpenFileDialog();
             dialog3.InitialDirectory = this.WorkPath;
-            if ((dialog3.ShowDialog() == DialogResult.OK) == false)
+            if (dialog3.ShowDialog() != DialogResult.OK)
             {
                 Environment.CurrentDirectory = this.AppPath;
                 return;
@@ -511,7 +445,7 @@ namespace Wave_Remaker
             this.WorkPath = file.DirectoryName;
             dialog4 = new SaveFileDialog();
             dialog4.InitialDirectory = this.SavePath;
-            if ((dialog4.ShowDialog() == DialogResult.OK) == false)
+            if (dialog4.ShowDialog() != DialogResult.OK)
             {
                 Environment.CurrentDirectory = this.AppPath;
                 return;
@@ -543,22 +477,21 @@ namespace Wave_Remaker
 
             this.dataGridView1.Rows.Add();
             this.dataGridView1.Rows[this.dataGridView1.RowCount - 1].HeaderCell.Value = Convert.ToString(this.dataGridView1.RowCount - 1);
-            for (uint j = 0; j < this.dataGridView1.ColumnCount; j++)
+            for (int j = 0; j < this.dataGridView1.ColumnCount; j++)
             {
-                this.dataGridView1[(int) j, this.dataGridView1.RowCount - 1].Value = "0";
+                this.dataGridView1[j, this.dataGridView1.RowCount - 1].Value = "0";
             }
         }
 
         private void addLanguageToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            uint num2;
             string name;
-            LanguageID iid = null;
+            LanguageID languageDialog = null;
             name = null;
-            iid = new LanguageID();
-            if (iid.ShowDialog() == DialogResult.OK)
+            languageDialog = new LanguageID();
+            if (languageDialog.ShowDialog() == DialogResult.OK)
             {
-                name = iid.TBX1;
+                name = languageDialog.TBX1;
                 for (int i = 0; i < this.dataGridView1.ColumnCount; i++)
                 {
                     if (this.dataGridView1.Columns[i].Name == name)
@@ -569,9 +502,9 @@ namespace Wave_Remaker
                     }
                 }
                 this.dataGridView1.Columns.Add(name, name);
-                for (num2 = 0; num2 < this.dataGridView1.RowCount; num2++)
+                for (int row = 0; row < this.dataGridView1.RowCount; row++)
                 {
-                    this.dataGridView1[this.dataGridView1.ColumnCount - 1, (int) num2].Value = "0";
+                    this.dataGridView1[this.dataGridView1.ColumnCount - 1, row].Value = "0";
                 }
             }
         }
@@ -601,7 +534,7 @@ namespace Wave_Remaker
             dialog = new SaveFileDialog();
             dialog.InitialDirectory = this.SavePath;
             dialog.Title = "Export .language";
-            if ((dialog.ShowDialog() == DialogResult.OK) == false)
+            if (dialog.ShowDialog() != DialogResult.OK)
             {
                 return;
             }
@@ -655,7 +588,7 @@ namespace Wave_Remaker
             dialog.InitialDirectory = this.WorkPath;
             dialog.Filter = "Txt files(*.txt)|*.txt";
             dialog.Title = "Open .txt files";
-            if ((dialog.ShowDialog() == DialogResult.OK) == false)
+            if (dialog.ShowDialog() != DialogResult.OK)
             {
                 return;
             }
@@ -693,7 +626,7 @@ namespace Wave_Remaker
         {
             SaveFileDialog dialog = null;
             FileInfo info;
-            string text1 = null;
+            string fileName = null;
 
             if (this.treeView6.GetNodeCount(true) == 0)
             {
@@ -703,15 +636,15 @@ namespace Wave_Remaker
             dialog = new SaveFileDialog();
             dialog.InitialDirectory = this.SavePath;
             dialog.Title = "Save .rc1 files";
-            if ((dialog.ShowDialog() == DialogResult.OK) == false)
+            if (dialog.ShowDialog() != DialogResult.OK)
             {
                 return;
             }
             Environment.CurrentDirectory = this.AppPath;
-            text1 = dialog.FileName;
+            fileName = dialog.FileName;
             info = new FileInfo(dialog.FileName);
             this.SavePath = info.DirectoryName;
-            this.StartSaveNonComprRC1(text1, this.treeView6);
+            this.StartSaveNonComprRC1(fileName, this.treeView6);
         }
 
         private void copyToolStripMenuItem_Click(object sender, EventArgs e)
@@ -756,8 +689,7 @@ namespace Wave_Remaker
 
         private void dataGridView1_VisibleChanged(object sender, EventArgs e)
         {
-            const bool is_visible = true;
-            if (this.dataGridView1.Visible == is_visible)
+            if (this.dataGridView1.Visible)
             {
                 this.saveChangesToolStripMenuItem.Name = "saveChangesToolStripMenuItem";
                 this.saveChangesToolStripMenuItem.Size = new Size(152, 22);
@@ -767,8 +699,7 @@ namespace Wave_Remaker
 
         private void pictureBox1_VisibleChanged(object sender, EventArgs e)
         {
-            const bool is_visible = true;
-            if (this.pictureBox1.Visible == is_visible)
+            if (this.pictureBox1.Visible)
             {
                 this.saveChangesToolStripMenuItem.Name = "saveChangesToolStripMenuItem";
                 this.saveChangesToolStripMenuItem.Size = new Size(152, 22);
@@ -778,8 +709,7 @@ namespace Wave_Remaker
 
         private void richTextBox1_VisibleChanged(object sender, EventArgs e)
         {
-            const bool is_visible = true;
-            if (this.richTextBox1.Visible == is_visible)
+            if (this.richTextBox1.Visible)
             {
                 this.saveChangesToolStripMenuItem.Name = "saveChangesToolStripMenuItem";
                 this.saveChangesToolStripMenuItem.Size = new Size(152, 22);
@@ -799,7 +729,7 @@ namespace Wave_Remaker
             dialog3 = new OpenFileDialog();
             dialog3.InitialDirectory = this.WorkPath;
             dialog3.Filter = "Images files (*.bmp; *.png; *.jpg)|*.bmp;*.png;*.jpg|BMP files (*.bmp)|*.bmp|PNG files (*.png)|*.png|JPG files (*.jpg)|*.jpg|All files (*.*)|*.*";
-            if ((dialog3.ShowDialog() == DialogResult.OK) == false)
+            if (dialog3.ShowDialog() != DialogResult.OK)
             {
                 Environment.CurrentDirectory = this.AppPath;
                 return;
@@ -812,7 +742,7 @@ namespace Wave_Remaker
             dialog4.InitialDirectory = this.SavePath;
             dialog4.Filter = "IMG files (*.img)|*.img|All files (*.*)|*.*";
             dialog4.Title = "Save as .img";
-            if ((dialog4.ShowDialog() == DialogResult.OK) == false)
+            if (dialog4.ShowDialog() != DialogResult.OK)
             {
                 Environment.CurrentDirectory = this.AppPath;
                 return;
@@ -842,7 +772,7 @@ namespace Wave_Remaker
             dialog3 = new OpenFileDialog();
             dialog3.InitialDirectory = this.WorkPath;
             dialog3.Filter = "IMG files (*.img)|*.img|All files (*.*)|*.*";
-            if ((dialog3.ShowDialog() == DialogResult.OK) == false)
+            if (dialog3.ShowDialog() != DialogResult.OK)
             {
                 Environment.CurrentDirectory = this.AppPath;
                 return;
@@ -854,7 +784,7 @@ namespace Wave_Remaker
             dialog4 = new SaveFileDialog();
             dialog4.InitialDirectory = this.SavePath;
             dialog4.Filter = "BMP files (*.bmp)|*.bmp|PNG files (*.png)|*.png|JPG files (*.jpg)|*.jpg|All files (*.*)|*.*";
-            if ((dialog4.ShowDialog() == DialogResult.OK) == false)
+            if (dialog4.ShowDialog() != DialogResult.OK)
             {
                 Environment.CurrentDirectory = this.AppPath;
                 return;
