@@ -30,7 +30,6 @@ namespace Wave_Remaker
         private void StartDump(byte[] bufferffs, String FileName, String Donor, bool Wave3)
         {
             DumpArgument arg = null;
-            DumpArgument argg = null;
 
             if (Donor == "")
             {
@@ -56,12 +55,12 @@ namespace Wave_Remaker
                 }
                 else
                 {
-                    argg = new DumpArgument();
-                    argg.dumpfs = true;
-                    argg.buffer = bufferffs;
-                    argg.wave3 = Wave3;
-                    argg.path = AppPath + "\\Bada\\" + Donor + FileName;
-                    backgroundWorker5.RunWorkerAsync(argg);
+                    arg = new DumpArgument();
+                    arg.dumpfs = true;
+                    arg.buffer = bufferffs;
+                    arg.wave3 = Wave3;
+                    arg.path = AppPath + "\\Bada\\" + Donor + FileName;
+                    backgroundWorker5.RunWorkerAsync(arg);
                 }
             }
         }
@@ -88,7 +87,6 @@ namespace Wave_Remaker
         private void StartDumpRc1(byte[] bufferrc1, String FileName, String Donor, bool Wave3)
         {
             DumpArgument arg = null;
-            DumpArgument argg = null;
 
             if (Donor == "")
             {
@@ -114,19 +112,18 @@ namespace Wave_Remaker
                 }
                 else
                 {
-                    argg = new DumpArgument();
-                    argg.dumprc1 = true;
-                    argg.buffer = bufferrc1;
-                    argg.wave3 = Wave3;
-                    argg.path = AppPath + "\\Bada\\" + Donor + FileName;
-                    backgroundWorker5.RunWorkerAsync(argg);
+                    arg = new DumpArgument();
+                    arg.dumprc1 = true;
+                    arg.buffer = bufferrc1;
+                    arg.wave3 = Wave3;
+                    arg.path = AppPath + "\\Bada\\" + Donor + FileName;
+                    backgroundWorker5.RunWorkerAsync(arg);
                 }
             }
         }
         private void StartDumpOrg(byte[] bufferrc1, String FileNamerc1, String Donor)
         {
             DumpArgument arg = null;
-            DumpArgument argg = null;
 
             if (Donor == "")
             {
@@ -151,11 +148,11 @@ namespace Wave_Remaker
                 }
                 else
                 {
-                    argg = new DumpArgument();
-                    argg.dumporg = true;
-                    argg.buffer = bufferrc1;
-                    argg.path = AppPath + "\\Bada\\" + Donor + FileNamerc1;
-                    backgroundWorker5.RunWorkerAsync(argg);
+                    arg = new DumpArgument();
+                    arg.dumporg = true;
+                    arg.buffer = bufferrc1;
+                    arg.path = AppPath + "\\Bada\\" + Donor + FileNamerc1;
+                    backgroundWorker5.RunWorkerAsync(arg);
                 }
             }
         }
@@ -164,7 +161,6 @@ namespace Wave_Remaker
         private void StartDumpCsc(byte[] buffercsc, String FileNamecsc, String Donor, bool Wave3)
         {
             DumpArgument arg = null;
-             DumpArgument argg = null;
 
             if (Donor == "")
             {
@@ -190,12 +186,12 @@ namespace Wave_Remaker
                  }
                  else
                  {
-                     argg = new DumpArgument();
-                     argg.dumpcsc = true;
-                     argg.buffer = buffercsc;
-                     argg.wave3 = Wave3;
-                     argg.path = AppPath + "\\Bada\\" + Donor + FileNamecsc;
-                     backgroundWorker5.RunWorkerAsync(argg);
+                     arg = new DumpArgument();
+                     arg.dumpcsc = true;
+                     arg.buffer = buffercsc;
+                     arg.wave3 = Wave3;
+                     arg.path = AppPath + "\\Bada\\" + Donor + FileNamecsc;
+                     backgroundWorker5.RunWorkerAsync(arg);
                  }
              }
         }
@@ -204,7 +200,6 @@ namespace Wave_Remaker
         private void StartDumpSmt(byte[] buffersmt, String FileNamesmt, String Donor)
         {
             DumpArgument arg = null;
-            DumpArgument argg = null;
 
             if (Donor == "")
             {
@@ -229,11 +224,11 @@ namespace Wave_Remaker
                 }
                 else
                 {
-                    argg = new DumpArgument();
-                    argg.dumpsmt = true;
-                    argg.buffer = buffersmt;
-                    argg.path = AppPath + "\\Bada\\" + Donor + FileNamesmt;
-                    backgroundWorker5.RunWorkerAsync(argg);
+                    arg = new DumpArgument();
+                    arg.dumpsmt = true;
+                    arg.buffer = buffersmt;
+                    arg.path = AppPath + "\\Bada\\" + Donor + FileNamesmt;
+                    backgroundWorker5.RunWorkerAsync(arg);
                 }
             }
         }
@@ -482,7 +477,6 @@ namespace Wave_Remaker
             DumpArgument arg = null;
             BackgroundWorker worker = null;
             worker = sender as BackgroundWorker;
-            arg = new DumpArgument();
             arg = e.Argument as DumpArgument;
 
             
@@ -563,7 +557,6 @@ namespace Wave_Remaker
             BackgroundWorker worker = null;
            
             worker = sender as BackgroundWorker;
-            arg = new DumpArgumentSave();
             arg = e.Argument as DumpArgumentSave;
             worker.ReportProgress(0, "Save running...");
             if (arg.saveapp == true)
@@ -613,7 +606,6 @@ namespace Wave_Remaker
             Stream file = null ;
        
             worker = sender as BackgroundWorker;
-            arg = new DumpArgument();
             arg = e.Argument as DumpArgument;
             worker.ReportProgress(0, "Dump running...");
             
@@ -662,7 +654,6 @@ namespace Wave_Remaker
             DumpArgumentSave arg = null;
             BackgroundWorker worker = null;
             worker = sender as BackgroundWorker;
-            arg = new DumpArgumentSave();
             arg = e.Argument as DumpArgumentSave;
 
             if (arg.decrypt == true)
@@ -764,49 +755,47 @@ namespace Wave_Remaker
       
         private void SavePicture(PictureBox pictureBox)
         {
-            SaveFileDialog saveFileDialog2 = null;
-            string OpenFileName = null, ext;
-            Bitmap pict2, pt, newimage;
+            SaveFileDialog saveFileDialog = null;
+            string SaveFileName = null, ext;
+            Bitmap newimage;
             FileInfo fi = null;
 
             newimage = null;
-            pt = null;
-            pict2 = null;
 
-            saveFileDialog2 = new SaveFileDialog();
-            saveFileDialog2.InitialDirectory = WorkPath;
-            saveFileDialog2.Filter = "BMP files (*.bmp)|*.bmp|PNG files (*.png)|*.png|JPG files (*.jpg)|*.jpg|All files (*.*)|*.*";
-            saveFileDialog2.Title = "Save picture as .bmp .png .jpg  files";
+            saveFileDialog = new SaveFileDialog();
+            saveFileDialog.InitialDirectory = WorkPath;
+            saveFileDialog.Filter = "BMP files (*.bmp)|*.bmp|PNG files (*.png)|*.png|JPG files (*.jpg)|*.jpg|All files (*.*)|*.*";
+            saveFileDialog.Title = "Save picture as .bmp .png .jpg  files";
 
-            if (saveFileDialog2.ShowDialog() != DialogResult.OK)
+            if (saveFileDialog.ShowDialog() != DialogResult.OK)
             {
                 Environment.CurrentDirectory = AppPath;
             }
             else
             {
                 Environment.CurrentDirectory = AppPath;
-                OpenFileName = saveFileDialog2.FileName;
-                fi = new FileInfo(saveFileDialog2.FileName);
+                SaveFileName = saveFileDialog.FileName;
+                fi = new FileInfo(saveFileDialog.FileName);
                 WorkPath = fi.DirectoryName;
-                ext = Path.GetExtension(OpenFileName).ToLower();
+                ext = Path.GetExtension(SaveFileName).ToLower();
 
                 if (ext == ".bmp")
                 {
                     newimage = new Bitmap(pictureBox.Image);
-                    newimage.Save(OpenFileName, System.Drawing.Imaging.ImageFormat.Bmp);
+                    newimage.Save(SaveFileName, System.Drawing.Imaging.ImageFormat.Bmp);
                     newimage.Dispose();
                 }
                 else if (ext == ".png")
                 {
-                    pt = new Bitmap(pictureBox.Image);
-                    pt.Save(OpenFileName, System.Drawing.Imaging.ImageFormat.Png);
-                    pt.Dispose();
+                    newimage = new Bitmap(pictureBox.Image);
+                    newimage.Save(SaveFileName, System.Drawing.Imaging.ImageFormat.Png);
+                    newimage.Dispose();
                 }
                 else if (ext == ".jpg")
                 {
-                    pict2 = new Bitmap(pictureBox.Image);
-                    pict2.Save(OpenFileName, System.Drawing.Imaging.ImageFormat.Jpeg);
-                    pict2.Dispose();
+                    newimage = new Bitmap(pictureBox.Image);
+                    newimage.Save(SaveFileName, System.Drawing.Imaging.ImageFormat.Jpeg);
+                    newimage.Dispose();
                 }
                 else
                 {
@@ -821,8 +810,7 @@ namespace Wave_Remaker
             string Stringa = null;
             char c;
             while (true) { c = (char)buff[offset]; if (c == 0) { break; } Stringa = Stringa + c; offset++; }
-            string Returns = Stringa;
-        return Returns;
+            return Stringa;
         }
         private void NodeMouseClick(TreeNodeMouseClickEventArgs e, TreeView treeView, bool donor)
         {
