@@ -55,7 +55,7 @@ namespace Wave_Remaker
                 }
 
                 if (expectFileType == ".app" || expectFileType == ".pfs" || expectFileType == ".ffs" || expectFileType == ".rc1" ||
-                    expectFileType == ".csc" || expectFileType == ".app" || expectFileType == ".rc2")
+                    expectFileType == ".csc" || expectFileType == ".rc2")
                 {
                     global_marker = GetString(Buffer, Buffer.Length - 1012);
                     extension = GetString(Buffer, Buffer.Length - 980);
@@ -69,7 +69,7 @@ namespace Wave_Remaker
             if (extension == "rc2")
             {
                 tabControl1.SelectedIndex = 1;
-                treeView2_DragDrop(0, e);
+                treeView2_DragDrop(treeView2, e);
             }
             else if (extension == "ffs" || extension == "app" || extension == "pfs")
             {
@@ -354,14 +354,12 @@ namespace Wave_Remaker
 
             if (oDialog.ShowDialog() == DialogResult.OK)
             {
-                this.Name = oDialog.FileName;
-                fi = new FileInfo(this.Name);
+                fi = new FileInfo(oDialog.FileName);
                 extension = Path.GetExtension(fi.Name);
 
-                FileName = Path.GetFileNameWithoutExtension(this.Name);
+                FileName = Path.GetFileNameWithoutExtension(fi.Name);
                 Environment.CurrentDirectory = AppPath;
 
-                Buffer = new byte[(int)fi.Length];
                 Buffer = File.ReadAllBytes(fi.FullName);
                 if (Buffer == null)
                     return;
@@ -374,7 +372,7 @@ namespace Wave_Remaker
 
                 bool pf_signature = false;
                 if (extension == ".app" || extension == ".pfs" || extension == ".ffs" || extension == ".rc1" ||
-                    extension == ".csc" || extension == ".app")
+                    extension == ".csc")
                 {
                     global_marker = GetString(Buffer, Buffer.Length - 1012);
                     extension_check = GetString(Buffer, Buffer.Length - 980);
@@ -580,7 +578,7 @@ namespace Wave_Remaker
                 {
                     fi_rc2 = new FileInfo(FileName_rc2);
                     FileNamerc2 = fi_rc2.Name.Replace(Path.GetExtension(FileName_rc2), "");
-                    binRead_rc2 = new BinaryReader((Stream)File.Open(FileName_rc2, FileMode.Open));
+                    binRead_rc2 = new BinaryReader(File.Open(FileName_rc2, FileMode.Open));
 
                     if (Directory.Exists(AppPath + "\\Bada\\" + FileNamerc2) == false)
                         Directory.CreateDirectory(AppPath + "\\Bada\\" + FileNamerc2);
@@ -767,7 +765,7 @@ namespace Wave_Remaker
             }
             else
             {
-                System.Windows.Forms.MessageBox.Show("Pixel_format not supported", "ERROR", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                MessageBox.Show("Pixel_format not supported", "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
 
