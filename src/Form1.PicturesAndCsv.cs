@@ -75,7 +75,7 @@ namespace Wave_Remaker
 			temp=File.ReadAllBytes(file.FileName);
 			if(temp==null) {Environment.CurrentDirectory=AppPath; return;}
 
-			if(Module1.DrawQMG(temp, pictureBox1)==false) Module1.DrawQMG(temp, pictureBox1);
+			Module1.DrawQMG(temp, pictureBox1);
 			richTextBox1.Visible=false;
 			pictureBox1.Visible=true;
 			dataGridView1.Visible=false;
@@ -85,7 +85,7 @@ namespace Wave_Remaker
 		private void extractToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
 			ImageUtils.Item	image=null;
-			BinaryWriter	br=null;
+			BinaryWriter	bw=null;
 			SaveFileDialog	save_file=null;
 			String	fout=null;
 
@@ -94,16 +94,14 @@ namespace Wave_Remaker
 			Environment.CurrentDirectory=AppPath;
 			fout=save_file.FileName;
 
-			image=new ImageUtils.Item();
 			image=(ImageUtils.Item)treeView7.SelectedNode.Tag;
-			br=new BinaryWriter(File.Create(fout));
-			br.BaseStream.Write(image.data, 0, image.data.Length);
-			br.Close();
+			bw=new BinaryWriter(File.Create(fout));
+			bw.BaseStream.Write(image.data, 0, image.data.Length);
+			bw.Close();
 		}
 
 		private void extractAllToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
-			bool	do_=true;
 			ImageUtils.Item	image=null;
 			IEnumerator	enumerator=null;
 			TreeNode tn=null;
@@ -118,7 +116,7 @@ namespace Wave_Remaker
 			Environment.CurrentDirectory=AppPath;
 			selected_path=folder.SelectedPath;
 
-			if(Directory.Exists(selected_path+@"\"+treeView7.Nodes[0].Text)!=do_)
+			if(!Directory.Exists(selected_path+@"\"+treeView7.Nodes[0].Text))
 			{
 				Directory.CreateDirectory(selected_path+@"\"+treeView7.Nodes[0].Text);
 			}
@@ -129,18 +127,16 @@ namespace Wave_Remaker
 			{
 				tn=(TreeNode)enumerator.Current;
 
-				image=new ImageUtils.Item();
 				image=(ImageUtils.Item)tn.Tag;
 
-				BinaryWriter br=new BinaryWriter(File.Create(selected_path+@"\"+treeView7.Nodes[0].Text+@"\"+tn.Text+".bin"));
-				br.BaseStream.Write(image.data, 0, image.data.Length);
-				br.Close();
+				BinaryWriter bw=new BinaryWriter(File.Create(selected_path+@"\"+treeView7.Nodes[0].Text+@"\"+tn.Text+".bin"));
+				bw.BaseStream.Write(image.data, 0, image.data.Length);
+				bw.Close();
 			}		   
 		}
 
 		private void extractAllAsPNGToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
-			bool	do_=true;
 			ImageUtils.Item	image=null;
 			IEnumerator	enumerator=null;
 			TreeNode tn=null;
@@ -157,7 +153,7 @@ namespace Wave_Remaker
 			Environment.CurrentDirectory=AppPath;
 			path=folder.SelectedPath;
 
-			if(Directory.Exists(path+@"\"+treeView7.Nodes[0].Text)!=do_)
+			if(!Directory.Exists(path+@"\"+treeView7.Nodes[0].Text))
 			{
 				Directory.CreateDirectory(path+@"\"+treeView7.Nodes[0].Text);
 			}
@@ -178,9 +174,9 @@ namespace Wave_Remaker
 				{
 					pictureBox1.Visible=true;
 					image=tn.Tag as ImageUtils.Item;
-					if(image.item_bit_format==0x10 && image.item_compression_method==2 && image.item_height>1 && image.item_width>1)
+					if(image.item_bit_format==16 && image.item_compression_method==2 && image.item_height>1 && image.item_width>1)
 						Module1.Draw16bppBIN(image.item_height, image.item_width, image.data, pictureBox1);
-					else if(image.item_bit_format==0x20 && image.item_compression_method==2 && image.item_height>1 && image.item_width>1)
+					else if(image.item_bit_format==32 && image.item_compression_method==2 && image.item_height>1 && image.item_width>1)
 						Module1.Draw32bppBIN(image.item_height, image.item_width, image.data, pictureBox1);
 					else if((image.item_compression_method==3 || image.item_compression_method==5) && image.item_height>1 && image.item_width>1) Module1.DrawQMG(image.data, pictureBox1);
 					else{
@@ -189,7 +185,7 @@ namespace Wave_Remaker
 						pictureBox1.Visible=false;
 					}
 
-					if(pictureBox1.Visible==do_ && pictureBox1.Image!=null)
+					if(pictureBox1.Visible && pictureBox1.Image!=null)
 					{
 						dir_png=path+@"\"+treeView7.Nodes[0].Text+@"\"+tn.Text+".png";
 
@@ -203,11 +199,10 @@ namespace Wave_Remaker
 
 		private void extractAsPNGToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
-			bool	do_=true;
 			string	path=null;
 			FolderBrowserDialog	folder=null;
 
-			if(pictureBox1.Visible==do_ && pictureBox1.Image!=null)
+			if(pictureBox1.Visible && pictureBox1.Image!=null)
 			{
 				folder=new FolderBrowserDialog();
 				folder.ShowNewFolderButton=true;
@@ -217,13 +212,12 @@ namespace Wave_Remaker
 				Environment.CurrentDirectory=AppPath;
 				path=folder.SelectedPath;
 
-				if(Directory.Exists(path+@"\"+treeView7.Nodes[0].Text)!=do_)
+				if(!Directory.Exists(path+@"\"+treeView7.Nodes[0].Text))
 				{
 					Directory.CreateDirectory(path+@"\"+treeView7.Nodes[0].Text);
 				}
 
-				ImageUtils.Item image=new ImageUtils.Item();
-				image=(ImageUtils.Item)treeView7.SelectedNode.Tag;
+				ImageUtils.Item image=(ImageUtils.Item)treeView7.SelectedNode.Tag;
 
 				string	dir_png=path+@"\"+treeView7.Nodes[0].Text+@"\"+treeView7.SelectedNode.Text+".png";
 
@@ -235,19 +229,18 @@ namespace Wave_Remaker
 
 		private void replacePictureToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
-			bool	do_=true;
 			OpenFileDialog	odlg=null;
 			String	name=null;
 			ImageUtils.Item	image;
 			IEnumerator	enumerator=null;
-			BinaryWriter	br;
+			BinaryWriter	bw;
 			TreeNode tn=null;
 			string	path;
 
 			String path_bin=null;
 
 			image=null;
-			br=null;
+			bw=null;
 
 			odlg=new OpenFileDialog();
 			odlg.InitialDirectory=WorkPath;
@@ -266,7 +259,7 @@ namespace Wave_Remaker
 
 			path=AppPath+@"\bada\"+treeView7.Nodes[0].Text;
 
-			if(Directory.Exists(path)!=do_)
+			if(!Directory.Exists(path))
 			{
 				Directory.CreateDirectory(path);
 			}
@@ -277,12 +270,11 @@ namespace Wave_Remaker
 			{
 				tn=(TreeNode)enumerator.Current;
 
-				image=new ImageUtils.Item();
 				image=(ImageUtils.Item)tn.Tag;
 
-				br=new BinaryWriter(File.Create(path+@"\"+tn.Text+".bin"));
-				br.BaseStream.Write(image.data, 0, image.data.Length);
-				br.Close();
+				bw=new BinaryWriter(File.Create(path+@"\"+tn.Text+".bin"));
+				bw.BaseStream.Write(image.data, 0, image.data.Length);
+				bw.Close();
 			}		   
 
 			FileInfo	finfo=null;
@@ -396,7 +388,7 @@ namespace Wave_Remaker
 			char[]	separator;
 			int		len;
 			sbyte	ratee;
-			uint	l, c, c2;
+			int		l, c, c2;
 
 			string[] strings;
 
@@ -444,7 +436,7 @@ namespace Wave_Remaker
 				{
 					for(c=0; c<dataGridView1.ColumnCount; c++) 
 					{
-						if(String.Compare(strings[l], dataGridView1.Columns[(int)c].Name)==0)
+						if(String.Compare(strings[l], dataGridView1.Columns[c].Name)==0)
 						{
 							MessageBox.Show(" ID "+(strings[l])+" already included",
 								"ERROR", MessageBoxButtons.OK, MessageBoxIcon.Stop, MessageBoxDefaultButton.Button1);
@@ -464,12 +456,12 @@ namespace Wave_Remaker
 				strings=line.Split(separator);
 				for(l=0; l<dataGridView1.RowCount; l++) 
 				{
-					rows_name=dataGridView1.Rows[(int)l].Cells[0].Value as string;
+					rows_name=dataGridView1.Rows[l].Cells[0].Value as string;
 					if(String.Compare(strings[0], rows_name)==0)
 					{
 						for(c=0; c<strings.Length-1; c++)
 						{
-							dataGridView1[len+(int)c, (int)l].Value=strings[c+1].Replace(@"\n", "\n");
+							dataGridView1[len+c, l].Value=strings[c+1].Replace(@"\n", "\n");
 						}
 						line=reader.ReadLine();
 						if(line==null) break;
@@ -482,7 +474,7 @@ namespace Wave_Remaker
 						if(resp==DialogResult.No) goto exit;
 						for(c=0; c<strings.Length-1; c++)
 						{
-							dataGridView1[len+(int)c, (int)l].Value=@"--";
+							dataGridView1[len+c, l].Value=@"--";
 						}
 					}
 				}
@@ -498,15 +490,15 @@ namespace Wave_Remaker
 							dataGridView1.Rows.Add();
 							strings=line.Split(separator);
 							dataGridView1.Rows[dataGridView1.RowCount-1].HeaderCell.Value=Convert.ToString(dataGridView1.RowCount-1);
-							dataGridView1[0, (int)l].Value=strings[0];
+							dataGridView1[0, l].Value=strings[0];
 
 							for(c=1; c<len; c++)
 							{
-								dataGridView1[(int)c, (int)l].Value=@"--";
+								dataGridView1[c, l].Value=@"--";
 							}
 							for(c2=0; c2<strings.Length-1; c2++)
 							{
-								dataGridView1[len+(int)c2, (int)l].Value=strings[c2+1].Replace(@"\n", "\n");
+								dataGridView1[len+c2, l].Value=strings[c2+1].Replace(@"\n", "\n");
 							}
 							l=l+1;
 							line=reader.ReadLine();
@@ -533,7 +525,7 @@ namespace Wave_Remaker
 			char[]	separator;
 			int		len;
 			sbyte	ratee;
-			uint	line_curr, l;
+			int		c, l;
 
 			DialogResult resp;
 
@@ -587,7 +579,7 @@ namespace Wave_Remaker
 						{
 							for(l=0; l<dataGridView1.ColumnCount; l++) 
 							{
-								if(String.Compare(strings[1], dataGridView1.Columns[(int)l].Name)==0)
+								if(String.Compare(strings[1], dataGridView1.Columns[l].Name)==0)
 								{
 									MessageBox.Show(" ID "+(strings[1])+" already included",
 										"ERROR", MessageBoxButtons.OK, MessageBoxIcon.Stop, MessageBoxDefaultButton.Button1);
@@ -606,10 +598,10 @@ namespace Wave_Remaker
 
 					for(l=0; l<dataGridView1.RowCount; l++) 
 					{
-						rows_name=dataGridView1.Rows[(int)l].Cells[0].Value as string;
+						rows_name=dataGridView1.Rows[l].Cells[0].Value as string;
 						if(String.Compare(strings[0], rows_name)==0)
 						{
-							dataGridView1[len, (int)l].Value=strings[1].Replace(@"\n", "\n");
+							dataGridView1[len, l].Value=strings[1].Replace(@"\n", "\n");
 							line=reader.ReadLine();
 							if(line==null) break;
 							strings=line.Split(separator);
@@ -619,7 +611,7 @@ namespace Wave_Remaker
 							resp=MessageBox.Show(" IDS "+rows_name+" not present\nForce string to \"--\" ?",
 								"Question", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
 							if(resp==DialogResult.No) goto exit;
-							dataGridView1[len, (int)l].Value=@"--";
+							dataGridView1[len, l].Value=@"--";
 						}
 					}
 
@@ -634,13 +626,13 @@ namespace Wave_Remaker
 								this.dataGridView1.Rows.Add();
 								strings=line.Split(separator);
 								dataGridView1.Rows[dataGridView1.RowCount-1].HeaderCell.Value=Convert.ToString(dataGridView1.RowCount-1);
-								dataGridView1[0, (int)l].Value=strings[0];
+								dataGridView1[0, l].Value=strings[0];
 
-								for(line_curr=1; line_curr<dataGridView1.ColumnCount; line_curr++)
+								for(c=1; c<dataGridView1.ColumnCount; c++)
 								{
-									dataGridView1[(int)line_curr, (int)l].Value=@"--";
+									dataGridView1[c, l].Value=@"--";
 								}
-								dataGridView1[len, (int)l].Value=strings[1].Replace(@"\n", "\n");
+								dataGridView1[len, l].Value=strings[1].Replace(@"\n", "\n");
 
 								l=l+1;
 								line=reader.ReadLine();
